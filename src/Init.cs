@@ -227,7 +227,7 @@ public class Init : MonoBehaviour {
 	
 	public void SetJHTextSize(float size)
 	{
-		int Normal=22;   //默认值
+		int Normal=25;   //默认值
 		Normal=Normal+(int)(size*10);   //最多变化5
 		JHTextLabel.fontSize=Normal;
 	}
