@@ -55,7 +55,7 @@ public class ZMWind : MonoBehaviour
 
     }
 
-    private int m_page = 1;
+    private int m_page = 0;
 
     public GameObject PBtn;
     public GameObject NBtn;

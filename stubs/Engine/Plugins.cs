@@ -38,7 +38,7 @@ public class iTween : MonoBehaviour {
 	Hashtable args;
 	Vector3 from, to, shake;
 	float time, delay, elapsed;
-	bool begun, stopped;
+	bool begun, stopped, local;
 
 	public static void MoveTo (GameObject target, Hashtable args) {
 		iTween tween = target.AddComponent<iTween> ();
@@ -46,6 +46,8 @@ public class iTween : MonoBehaviour {
 		tween.to = args.Contains ("position") ? (Vector3)args ["position"] : target.transform.position;
 		tween.time = args.Contains ("time") ? Convert.ToSingle (args ["time"]) : 1;
 		tween.delay = args.Contains ("delay") ? Convert.ToSingle (args ["delay"]) : 0;
+		// With islocal the position is the local one.
+		tween.local = args.Contains ("islocal") && (bool)args ["islocal"];
 	}
 
 	public static void ShakePosition (GameObject target, Vector3 amount, float time) {
@@ -75,7 +77,7 @@ public class iTween : MonoBehaviour {
 		}
 		if (!begun) {
 			begun = true;
-			from = transform.position;
+			from = local ? transform.localPosition : transform.position;
 			// A speed sets the time from the distance.
 			if (args.Contains ("speed")) {
 				time = Vector3.Distance (from, to) / Convert.ToSingle (args ["speed"]);
@@ -83,7 +85,11 @@ public class iTween : MonoBehaviour {
 		}
 		float p = time <= 0 ? 1 : Math.Min (1, (elapsed - delay) / time);
 		Vector3 jitter = new Vector3 (Random.Range (-shake.x, shake.x), Random.Range (-shake.y, shake.y), 0) * (1 - p);
-		transform.position = from + (to - from) * p + jitter;
+		if (local) {
+			transform.localPosition = from + (to - from) * p + jitter;
+		} else {
+			transform.position = from + (to - from) * p + jitter;
+		}
 		Callback ("onupdate");
 		if (p >= 1 && !stopped) {
 			stopped = true;
