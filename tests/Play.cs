@@ -40,6 +40,19 @@ static class Play {
 		Assert.True (condition ());
 	}
 
+	// Picks the stand-in's server, logs in as hero and waits for the game; drops what was sent.
+	public static void Login () {
+		Until (() => Scene.Find ("Login/SelServer/" + MyGlobal.addr) != null);
+		Do ("click Login/SelServer/" + MyGlobal.addr);
+		Do ("wait 0.05");
+		Do ("type Login/Logind/Name hero");
+		Do ("type Login/Logind/Password 123456");
+		Do ("click Login/Logind/OK");
+		Until (() => Scene.Find ("Game").activeSelf && MyGlobal.MapId != string.Empty);
+		while (Sent (100) != null) {
+		}
+	}
+
 	// The next command the client sent, or null.
 	public static string Sent (int ms = 2000) {
 		return Server.Next (ms);
