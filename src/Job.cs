@@ -160,14 +160,15 @@ public class Job : MonoBehaviour {
 			SortArray(JuQingJobArrayObj);
 		} else {
 			// Child 0 is treated as the oldest row. When the player's number has passed it, that
-			// row is removed and the quest six places past the current one is appended.
+			// row is removed and the sixth quest from the current one is appended.
 			obj = JuQingJobArrayObj.transform.GetChild(0);
 			index = int.Parse(obj.name);
 			if (index<JobNumber) {
+				// Destroy takes effect at the end of the frame: the row leaves the list first, so
+				// that SortArray does not lay it out.
+				obj.parent = null;
 				Destroy(obj.gameObject);
-				if (MakeJuQingJob(JobIndex+6)) {
-					// Destroy takes effect at the end of the frame. SortArray here still counts
-					// the destroyed row, so positions are laid out with it included.
+				if (MakeJuQingJob(JobIndex+5)) {
 					SortArray(JuQingJobArrayObj);
 				}
 			}
@@ -198,8 +199,9 @@ public class Job : MonoBehaviour {
 			obj = LiLianJobArrayObj.transform.GetChild(0);
 			index = int.Parse(obj.name);
 			if (index<LlJobNumber) {
+				obj.parent = null;
 				Destroy(obj.gameObject);
-				if (MakeLilianJob(LlJobIndex+6)) {
+				if (MakeLilianJob(LlJobIndex+5)) {
 					SortArray(LiLianJobArrayObj);
 				}
 			}
@@ -298,6 +300,7 @@ public class Job : MonoBehaviour {
 		if (JobObj==null) {
 			return;
 		}
+		JobObj.parent = null;
 		Destroy(JobObj.gameObject);
 		SortArray(OtherJobArrayObj);
 	}
