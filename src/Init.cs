@@ -165,7 +165,7 @@ public class Init : MonoBehaviour {
 	//打开初始界面（在转生窗口中使用）
 	public void OpenInit()
 	{
-		if(AutoFightObj.Get_is_StartFight()){ AutoFightObj.AutoFight();}   //自动战斗中就取消自动战斗
+		if(AutoFightObj.Get_is_StartFight()){ AutoFightObj.AutoFight(); AutoFightObj.EndFight();}   //自动战斗中就取消自动战斗
 		gameObject.GetComponent<MainButtonCol>().ShowPage(1);
 		gameObject.GetComponent<Analyse>().MapPanel.DeleteMap();  //删除地图并还原透明度
 		gameObject.GetComponent<Analyse>().BagWindObj.GetComponent<Bag>().ClearItems();  //清空物品
