@@ -21,13 +21,6 @@ public class FightTest {
 		Play.Server.Send ("hit", hp, "1000", damage, killer, killer, "", victim, victim, "", type);
 	}
 
-	// The next command the client sends while frames run.
-	static string Next () {
-		string sent = null;
-		Play.Until (() => sent != null || (sent = Play.Sent (0)) != null);
-		return sent;
-	}
-
 	static void Room (string id, string name, params string[] then) {
 		Play.Server.Send ("room", "map8", "逍遥林", "map8", "map8", id, name);
 		Play.Until (() => MyGlobal.NowRoom == name);
@@ -153,16 +146,16 @@ public class FightTest {
 		Assert.Equal ("autofight 1", Play.Sent ());
 		Assert.Equal ("结束打怪", label.text);
 		Play.Until (() => locking.localPosition.x == 0);
-		Assert.Equal ("go south", Next ());
-		Assert.Equal ("go south", Next ());
+		Assert.Equal ("go south", Play.Next ());
+		Assert.Equal ("go south", Play.Next ());
 
 		// The server's restart; in the south room the monster is attacked, the player not.
 		Room ("xyln", "逍遥林南", "objs", "1&云中鹤&yunzhonghe&女2|4&铁背苍熊&xiong&xiong", "autofight", "0", "autofight", "1");
-		Assert.Equal ("kill xiong", Next ());
+		Assert.Equal ("kill xiong", Play.Next ());
 
 		// With no monster it roams a random way, and the map learns the direction.
 		Room ("xyln", "逍遥林南", "objdel", "xiong", "autofight", "0", "autofight", "1");
-		string way = Next ();
+		string way = Play.Next ();
 		int dir = Array.IndexOf (new string[] { "go east", "go west", "go north", "go south" }, way) + 1;
 		Assert.InRange (dir, 1, 4);
 		Assert.Equal (dir, Play.Get<LoadMap> ("Game/Page1/Info/Map").Dir);
@@ -170,7 +163,7 @@ public class FightTest {
 		// In a fight HP below 30% takes a potion, MP above 20% none.
 		Play.Server.Send ("hp", "200", "1000", "500", "500");
 		Play.Server.Send ("fight", "2000", "2000", "逍遥林南", "铁背苍熊", "xiong", "xiong");
-		Assert.Equal ("perform 结续丹", Next ());
+		Assert.Equal ("perform 结续丹", Play.Next ());
 
 		// A fresh start, then the stop: nothing goes out when the first search was due.
 		Play.Server.Send ("fightend");

@@ -19,13 +19,9 @@ public class PagesTest {
 		Assert.Equal (sent, Play.Sent (sent == null ? 300 : 2000));
 	}
 
-	static string Text (string path) => Play.Get<UILabel> (path).text;
-
 	static Vector3 At (string path) => Scene.Find (path).transform.localPosition;
 
 	static string Names (string path) => string.Join (" ", Scene.Find (path).transform.Cast<Transform> ().Select (t => t.name));
-
-	static bool Warned (string text) => Play.Get<HUDText> ("Back/Warning").shown.Exists (e => e.text == text);
 
 	// Job 18, quests: job fills both lists six deep on page 4 and a later job advances a row; jobadd
 	// adds or updates a row, whose abandon button sends its command; jobdel removes it.
@@ -35,11 +31,11 @@ public class PagesTest {
 		const string J = "Game/Page4/Job/";
 		Click ("Game/Tabs/Job", "job");
 		Play.Until (() => At ("Game/Page4").x == 0);
-		Assert.Equal ("任务页面", Text ("Game/Title"));
+		Assert.Equal ("任务页面", Play.Text ("Game/Title"));
 		Assert.Equal ("1 3 4 6 8 10", Names (J + "JuQing"));
 		Assert.Equal ("33 35 37 39 41 43", Names (J + "LiLian"));
-		Assert.Equal ("《重拾自信》灵根", Text (J + "JuQing/1/Title"));
-		Assert.Equal ("杀死铁背苍熊", Text (J + "LiLian/33/Title"));
+		Assert.Equal ("《重拾自信》灵根", Play.Text (J + "JuQing/1/Title"));
+		Assert.Equal ("杀死铁背苍熊", Play.Text (J + "LiLian/33/Title"));
 		Assert.Equal (-104, At (J + "JuQing/3").y);
 		Play.Server.Send ("job", "3", "35");
 		Play.Until (() => Names (J + "JuQing") == "3 4 6 8 10 12");
@@ -51,8 +47,8 @@ public class PagesTest {
 		Play.Server.Send ("jobadd", job);
 		Play.Server.Send ("jobadd", "daily|每日修炼|去广场修炼。|莫修|自动完成|10灵气");
 		Play.Server.Send ("jobadd", job.Replace ("除害", "除害（1/1）"));
-		Play.Until (() => Names (J + "Other") == "xyljob daily" && Text (J + "Other/xyljob/Title") == "逍遥林除害（1/1）");
-		Assert.Contains ("任务接引：剑魂", Text (J + "Other/xyljob/Detail/Label"));
+		Play.Until (() => Names (J + "Other") == "xyljob daily" && Play.Text (J + "Other/xyljob/Title") == "逍遥林除害（1/1）");
+		Assert.Contains ("任务接引：剑魂", Play.Text (J + "Other/xyljob/Detail/Label"));
 		Assert.Equal (-104, At (J + "Other/daily").y);
 		Assert.False (Scene.Find (J + "Other/daily/GiveUp").activeSelf);
 		Click (J + "Other/xyljob/job giveup", "job giveup");
@@ -67,23 +63,23 @@ public class PagesTest {
 		// This login sends no me, so the point buttons show while there are no points.
 		Start (File.ReadAllText ("world.txt").Replace ("login hero 123456\tme", "#"));
 		Click (Score + "str_jiadian", null);
-		Assert.True (Warned ("没有可用的属性点！"));
+		Assert.True (Play.Warned ("没有可用的属性点！"));
 		Click ("Game/Tabs/Cha", "cha");
-		Play.Until (() => Text (Score + "Name") == "逍遥子");
+		Play.Until (() => Play.Text (Score + "Name") == "逍遥子");
 		string[] f = { "Name", "Sex", "Title", "Nick", "Str", "Int", "Con", "Dex", "HP", "MP", "EXP", "Ap", "Dp", "Cp", "Pp", "Point", "LGjin", "LGmu", "LGshui", "LGhuo", "LGtu" };
-		Assert.Equal ("逍遥子 男性 练气期 剑痴 15 12 14 13 1000/1000 500/500 3500/10000 50-80 30-45 20-25 10-15 2 5 3 2 4 1", string.Join (" ", f.Select (n => Text (Score + n))));
+		Assert.Equal ("逍遥子 男性 练气期 剑痴 15 12 14 13 1000/1000 500/500 3500/10000 50-80 30-45 20-25 10-15 2 5 3 2 4 1", string.Join (" ", f.Select (n => Play.Text (Score + n))));
 		Assert.Equal ("男3", Play.Get<UISprite> (Score + "Head").spriteName);
 		Assert.Equal (0.35f, Play.Get<UISlider> (Score + "expBar").value, 3);
 		Click (Score + "str_jiadian", "apppont str");
-		Play.Until (() => Text (Score + "Str") == "16");
+		Play.Until (() => Play.Text (Score + "Str") == "16");
 		Click (Score + "DongfuBtn", null);
-		Assert.True (Warned ("修为不足，请从宗门返回洞府！"));
+		Assert.True (Play.Warned ("修为不足，请从宗门返回洞府！"));
 
 		// Level 50, no points left, a blank nick.
 		string[] me = "me 逍遥子 练气期 _ 男性 男3 15 12 14 13 1000 1000 500 500 50 80 30 45 20 25 10 15 3500 10000 1 50 0 5 3 2 4 1".Split (' ');
 		me [3] = " ";
 		Play.Server.Send (me);
-		Play.Until (() => Text (Score + "Nick") == "暂无");
+		Play.Until (() => Play.Text (Score + "Nick") == "暂无");
 		Assert.False (Scene.Find (Score + "str_jiadian").activeSelf);
 		foreach (string c in "Dongfu:dongfu LevelUp:lvup GuaJi:guaji Top:top Team:team XSList:list2".Split (' ')) {
 			Click (Score + c.Split (':') [0] + "Btn", c.Split (':') [1]);
@@ -99,8 +95,8 @@ public class PagesTest {
 		Click ("Game/Tabs/Cha", "cha");
 		Play.Until (() => At ("Game/Page2").x == 0);
 		Assert.Equal ("逍遥剑法 凌波微步 北冥神功", Names (S));
-		Assert.Equal ("逍遥剑法 (30级) [008000]略识之无", Text (S + "/逍遥剑法/Name") + " " + Text (S + "/逍遥剑法/Level"));
-		Assert.Equal ("[00ff00]半生不熟", Text (S + "/北冥神功/Level"));
+		Assert.Equal ("逍遥剑法 (30级) [008000]略识之无", Play.Text (S + "/逍遥剑法/Name") + " " + Play.Text (S + "/逍遥剑法/Level"));
+		Assert.Equal ("[00ff00]半生不熟", Play.Text (S + "/北冥神功/Level"));
 		Assert.Equal (-220, At (S + "/北冥神功").y);
 		Assert.False (Scene.Find ("Game/Page2/Skills/NoSkill").activeSelf);
 		Click (S + "/逍遥剑法/Learn", "learn 逍遥剑法");
@@ -123,7 +119,7 @@ public class PagesTest {
 		Assert.Equal (0, At ("Game/Page2/Skills/SetSkill").x);
 		Assert.Equal (",北冥神功,结续丹,培元丹,符咒,Item", Slots ("Pool", 6));
 		Assert.Equal (",逍遥剑法,,,,,,", Slots ("Bar", 8));
-		Assert.Equal ("北冥神功", Text (SetSkill + "Pool/2/北冥神功/Label"));
+		Assert.Equal ("北冥神功", Play.Text (SetSkill + "Pool/2/北冥神功/Label"));
 
 		// Onto an empty slot, onto an icon (they swap), and onto no slot (back home).
 		Play.Do ("drag " + SetSkill + "Pool/2/北冥神功 " + SetSkill + "Bar/1");
@@ -161,7 +157,7 @@ public class PagesTest {
 			Assert.Contains (a, file);
 		}
 		Assert.False (Scene.Find (W + "OK").activeSelf);
-		Assert.True (Warned ("设置已保存！"));
+		Assert.True (Play.Warned ("设置已保存！"));
 		Click (W + "CZ", null);
 		Assert.Equal ("http://game.example/game/index/index/id/hero", Application.openedURL);
 		Play.Do ("click " + W + "Close");
@@ -175,9 +171,9 @@ public class PagesTest {
 		const string M = "Game/TeamWind/Members/";
 		Click (Score + "TeamBtn", "team");
 		Play.Until (() => At ("Game/TeamWind").x == 0);
-		Assert.Equal ("逍遥子的队伍", Text ("Game/TeamWind/Title"));
+		Assert.Equal ("逍遥子的队伍", Play.Text ("Game/TeamWind/Title"));
 		Assert.Equal ("hero yunzhonghe 2 3 4", Names ("Game/TeamWind/Members"));
-		Assert.Equal ("云中鹤", Text (M + "yunzhonghe/Name"));
+		Assert.Equal ("云中鹤", Play.Text (M + "yunzhonghe/Name"));
 		Assert.Equal ("女2", Play.Get<UISprite> (M + "yunzhonghe/Head/Pic").spriteName);
 		Assert.False (Scene.Find (M + "hero/Kick").activeSelf);
 		Assert.False (Scene.Find (M + "2").activeSelf);
@@ -193,7 +189,7 @@ public class PagesTest {
 		Click (Score + "TopBtn", "top");
 		Play.Until (() => At ("Game/TopWind").x == 0);
 		Assert.Equal ("Close hero yunzhonghe duanyu 4 5 6 7 8 9 10", Names ("Game/TopWind"));
-		Assert.Equal ("逍遥子 10级 段誉 8级", Text (T + "hero/Name") + " " + Text (T + "hero/Value") + " " + Text (T + "duanyu/Name") + " " + Text (T + "duanyu/Value"));
+		Assert.Equal ("逍遥子 10级 段誉 8级", Play.Text (T + "hero/Name") + " " + Play.Text (T + "hero/Value") + " " + Play.Text (T + "duanyu/Name") + " " + Play.Text (T + "duanyu/Value"));
 		Play.Do ("click " + T + "Close");
 		Assert.Equal (11666, At ("Game/TopWind").x);
 	}
@@ -209,13 +205,13 @@ public class PagesTest {
 		Assert.Equal ("org mlist", Play.Sent ());
 		Play.Until (() => Names (I + "Members") == "hero yunzhonghe duanyu");
 		string[] f = { "Name", "GuiMo", "YanJiu", "XiuLian", "ShiLi", "RenQi", "WenDing", "ChuBei", "ZiJin", "GongXian" };
-		Assert.Equal ("逍遥派 3 120 80 1500 60 90 2000 5000 150/900", string.Join (" ", f.Select (n => Text (I + n))));
-		Assert.Contains ("本派弟子每日需到广场修炼。", Text (I + "GongGao"));
-		Assert.Equal ("在线 离线 在线", string.Join (" ", "hero yunzhonghe duanyu".Split (' ').Select (m => Text (I + "Members/" + m + "/State"))));
-		Assert.Equal ("贡献度：120", Text (I + "Members/yunzhonghe/Contribute"));
+		Assert.Equal ("逍遥派 3 120 80 1500 60 90 2000 5000 150/900", string.Join (" ", f.Select (n => Play.Text (I + n))));
+		Assert.Contains ("本派弟子每日需到广场修炼。", Play.Text (I + "GongGao"));
+		Assert.Equal ("在线 离线 在线", string.Join (" ", "hero yunzhonghe duanyu".Split (' ').Select (m => Play.Text (I + "Members/" + m + "/State"))));
+		Assert.Equal ("贡献度：120", Play.Text (I + "Members/yunzhonghe/Contribute"));
 		Assert.Equal (-161, At (I + "Members/duanyu").y);
 		Play.Server.Send ("orgnote", "");
-		Play.Until (() => Text (I + "GongGao") == "暂无公告！");
+		Play.Until (() => Play.Text (I + "GongGao") == "暂无公告！");
 		Click (I + "NBtn", "org mlist 2");
 		Click (I + "PBtn", "org mlist 1");
 		Click (I + "PBtn", "org mlist 1");
@@ -224,7 +220,7 @@ public class PagesTest {
 		Play.Until (() => At (Z + "Join").x == 0);
 		Assert.Equal (1234, At (Z + "Info").x);
 		Assert.Equal ("xuzhu wangyuyan", Names (Z + "Join/JoinArray"));
-		Assert.Equal ("虚竹 5级", Text (Z + "Join/JoinArray/xuzhu/Name") + " " + Text (Z + "Join/JoinArray/xuzhu/Level"));
+		Assert.Equal ("虚竹 5级", Play.Text (Z + "Join/JoinArray/xuzhu/Name") + " " + Play.Text (Z + "Join/JoinArray/xuzhu/Level"));
 		Click (Z + "Join/JoinArray/xuzhu/OkButton", "org ojoin xuzhu");
 		Click (Z + "Join/JoinArray/wangyuyan/NoButton", "org cjoin wangyuyan");
 		Play.Do ("click " + Z + "InfoBtn");
@@ -242,7 +238,7 @@ public class PagesTest {
 		Click ("Game/Talkd/Btns/org list", "org list");
 		Play.Until (() => At ("Game/ZMListWind").y == 147);
 		Assert.Equal ("逍遥派 星宿派", Names (L + "Array"));
-		Assert.Equal ("丁春秋 30/50", Text (L + "Array/星宿派/Master") + " " + Text (L + "Array/星宿派/Size"));
+		Assert.Equal ("丁春秋 30/50", Play.Text (L + "Array/星宿派/Master") + " " + Play.Text (L + "Array/星宿派/Size"));
 		Assert.Equal (-97, At (L + "Array/星宿派").y);
 		Play.Do ("click " + L + "Array/逍遥派");
 		Play.Do ("click " + L + "Array/星宿派");

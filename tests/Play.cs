@@ -58,6 +58,21 @@ static class Play {
 		return Server.Next (ms);
 	}
 
+	// The next command the client sends, running frames until it comes.
+	public static string Next () {
+		string sent = null;
+		Until (() => sent != null || (sent = Sent (0)) != null);
+		return sent;
+	}
+
+	public static string Text (string path) {
+		return Get<UILabel> (path).text;
+	}
+
+	public static bool Warned (string text) {
+		return Get<HUDText> ("Back/Warning").shown.Exists (e => e.text == text);
+	}
+
 	public static T Get<T> (string path) {
 		return Scene.Find (path).GetComponent<T> ();
 	}

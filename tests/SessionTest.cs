@@ -16,10 +16,6 @@ public class SessionTest {
 		return (Math.Round (p.x) + 0) + " " + (Math.Round (p.y) + 0);
 	}
 
-	static string Text (string path) {
-		return Play.Get<UILabel> (path).text;
-	}
-
 	static string Sprite (string path) {
 		return Play.Get<UISprite> (path).spriteName;
 	}
@@ -36,17 +32,6 @@ public class SessionTest {
 	static string OneShot (string source) {
 		AudioClip clip = Play.Get<AudioSource> ("Back/" + source).oneShotClip;
 		return clip == null ? null : clip.name;
-	}
-
-	static bool Warned (string text) {
-		return Play.Get<HUDText> ("Back/Warning").shown.Exists (e => e.text == text);
-	}
-
-	// The next command the client sends, running frames until it comes.
-	static string Next () {
-		string sent = null;
-		Play.Until (() => sent != null || (sent = Play.Sent (0)) != null);
-		return sent;
 	}
 
 	static void Drain () {
@@ -70,7 +55,7 @@ public class SessionTest {
 		Play.Do ("click " + Info + "WorldBtn");
 		Play.Do ("click Game/Page1/WorldMap/WordMap/city");
 		Assert.Equal ("trans 1 city", Play.Sent ());
-		Play.Until (() => Text (Info + "JHText").EndsWith ("你回到了正阳城广场。"));
+		Play.Until (() => Play.Text (Info + "JHText").EndsWith ("你回到了正阳城广场。"));
 		Play.Do ("wait 0.05");
 	}
 
@@ -82,9 +67,9 @@ public class SessionTest {
 		Play.Until (() => Scene.Find ("Login/SelServer/" + open) != null);
 		GameObject sel = Scene.Find ("Login/SelServer");
 		Assert.Equal (4, sel.transform.childCount);
-		Assert.Equal ("逍遥一区", Text ("Login/SelServer/" + open + "/Label"));
+		Assert.Equal ("逍遥一区", Play.Text ("Login/SelServer/" + open + "/Label"));
 		Assert.Equal ("-298 107", At ("Login/SelServer/" + open));
-		Assert.Equal ("问道二区", Text ("Login/SelServer/127.0.0.1:1/Label"));
+		Assert.Equal ("问道二区", Play.Text ("Login/SelServer/127.0.0.1:1/Label"));
 		Assert.Equal ("0 107", At ("Login/SelServer/127.0.0.1:1"));
 		Assert.True (Play.Get<UISprite> ("Login/SelServer/127.0.0.1:1/State").color == Color.red);
 		MyGlobal.addr = string.Empty;
@@ -101,7 +86,7 @@ public class SessionTest {
 		MyGlobal.web_addr = "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port + "/";
 		closed.Stop ();
 		Scene.Build ();
-		Play.Until (() => Text ("Login/SelServer/Info") == "暂无服务器！");
+		Play.Until (() => Play.Text ("Login/SelServer/Info") == "暂无服务器！");
 		Assert.Equal ("0 0", At ("Login/SelServer/Info"));
 		Assert.Equal (2, Scene.Find ("Login/SelServer").transform.childCount);
 	}
@@ -114,8 +99,8 @@ public class SessionTest {
 		Play.Do ("type Login/Logind/Name hero");
 		Play.Do ("type Login/Logind/Password bad");
 		Play.Do ("click Login/Logind/OK");
-		Assert.Equal ("login hero bad", Next ());
-		Play.Until (() => Warned ("密码错误"));
+		Assert.Equal ("login hero bad", Play.Next ());
+		Play.Until (() => Play.Warned ("密码错误"));
 		Assert.True (Active ("Login/Logind"));
 		Play.Do ("click Login/Logind/Exit");
 		Assert.True (Active ("Login/SelServer"));
@@ -127,7 +112,7 @@ public class SessionTest {
 
 		Play.Do ("type Login/Logind/Password 123456");
 		Play.Do ("click Login/Logind/OK");
-		Assert.Equal ("login hero 123456", Next ());
+		Assert.Equal ("login hero 123456", Play.Next ());
 		Play.Until (() => Active ("Game"));
 		Assert.False (Active ("Login"));
 		Assert.Equal ("0 0", At ("Game/Page1"));
@@ -157,7 +142,7 @@ public class SessionTest {
 		Play.Do ("type Login/Regd/Name 虚 竹");
 		Play.Do ("type Login/Regd/Password pw");
 		Play.Do ("click Login/Regd/OK");
-		Assert.True (Warned ("表格内容不能为空！"));
+		Assert.True (Play.Warned ("表格内容不能为空！"));
 		Assert.Null (Play.Sent (300));
 
 		string[] heads = { "女4", "女5", "女1" };
@@ -171,7 +156,7 @@ public class SessionTest {
 		Assert.Equal ("男5", Sprite ("Login/Regd/Head"));
 		Play.Do ("type Login/Regd/Mobile 138 0000");
 		Play.Do ("click Login/Regd/OK");
-		Assert.Equal ("register xuzhu|虚竹|男性|1380000|pw|男5", Next ());
+		Assert.Equal ("register xuzhu|虚竹|男性|1380000|pw|男5", Play.Next ());
 		Assert.Equal ("xuzhu", Input ("Login/Logind/Name"));
 		Play.Until (() => Active ("Game"));
 	}
@@ -181,7 +166,7 @@ public class SessionTest {
 	public void TabsOpenTheirPagesAndCloseTheDialogs () {
 		Play.Start ();
 		Play.Login ();
-		Assert.Equal ("正阳城", Text ("Game/Title"));
+		Assert.Equal ("正阳城", Play.Text ("Game/Title"));
 		Play.Do ("click " + Objs + "jianhun");
 		Play.Do ("click " + Info + "ChatBtn");
 		Play.Until (() => At ("Game/Talkd") == "0 409");
@@ -194,7 +179,7 @@ public class SessionTest {
 			Assert.Equal (f [1], Play.Sent ());
 			Play.Until (() => At ("Game/Page" + f [2]) == "0 0");
 			Assert.Equal ("5000 5000", At ("Game/Page1"));
-			Assert.Equal (f [3], Text ("Game/Title"));
+			Assert.Equal (f [3], Play.Text ("Game/Title"));
 			Assert.False (Play.Get<UILabel> ("Game/Tabs/" + f [0] + "/Label").applyGradient);
 		}
 		Assert.Equal ("5000 0", At ("Game/Talkd"));
@@ -204,11 +189,11 @@ public class SessionTest {
 		Play.Do ("click Game/Tabs/Org");
 		Assert.Null (Play.Sent (300));
 		ToMap8 ();
-		Assert.Equal ("宗门属性", Text ("Game/Title"));
+		Assert.Equal ("宗门属性", Play.Text ("Game/Title"));
 		Play.Do ("click Game/Tabs/Map");
 		Assert.Equal ("look", Play.Sent ());
 		Assert.Equal ("0 0", At ("Game/Page1"));
-		Assert.Equal ("逍遥林", Text ("Game/Title"));
+		Assert.Equal ("逍遥林", Play.Text ("Game/Title"));
 	}
 
 	// Job 5: the room map, its marker, moves and background.
@@ -269,7 +254,7 @@ public class SessionTest {
 		}
 		Assert.Equal ("100 -220", At (Objs + "xuzhu"));
 		Assert.Equal (317, Play.Get<UIWidget> (ObjArray).height);
-		Assert.Equal ("铁背苍熊", Text (Objs + "xiong/jy"));
+		Assert.Equal ("铁背苍熊", Play.Text (Objs + "xiong/jy"));
 		Assert.Equal ("xiong", Sprite (Objs + "xiong/Pic"));
 		Play.Server.Send ("objdel", "yunzhonghe");
 		Play.Until (() => Scene.Find (Objs + "yunzhonghe") == null);
@@ -292,11 +277,11 @@ public class SessionTest {
 		Assert.Equal ("look jianhun", Play.Sent ());
 		Play.Until (() => At ("Game/Talkd") == "0 409");
 		Assert.False (Active (Info + "Objd"));
-		Assert.Equal ("神秘剑客 剑魂", Text ("Game/Talkd/Title"));
-		Assert.Equal ("[00ffff]剑魂[-]打量了你一番：“你身上还有残存的灵根。”", Text ("Game/Talkd/Info"));
+		Assert.Equal ("神秘剑客 剑魂", Play.Text ("Game/Talkd/Title"));
+		Assert.Equal ("[00ffff]剑魂[-]打量了你一番：“你身上还有残存的灵根。”", Play.Text ("Game/Talkd/Info"));
 		Assert.Equal ("jianhun", Sprite ("Game/Talkd/Pic"));
 		Play.Until (() => Active ("Game/Talkd/Btns/close"));
-		Assert.Equal ("仓库", Text ("Game/Talkd/Btns/store/Label"));
+		Assert.Equal ("仓库", Play.Text ("Game/Talkd/Btns/store/Label"));
 		Play.Do ("click Game/Talkd/Btns/store");
 		Assert.Equal ("store", Play.Sent ());
 		Assert.Equal ("5000 0", At ("Game/Talkd"));
@@ -305,7 +290,7 @@ public class SessionTest {
 		// A dialogue of fewer options hides the others; the close option sends nothing.
 		Play.Do ("click " + Objs + "yunzhonghe");
 		Play.Sent ();
-		Play.Until (() => Text ("Game/Talkd/Title") == "散修 云中鹤");
+		Play.Until (() => Play.Text ("Game/Talkd/Title") == "散修 云中鹤");
 		Play.Until (() => Active ("Game/Talkd/Btns/close"));
 		Assert.Equal (3, Array.FindAll (Play.Get<Talkd> ("Game/Talkd").BtnObjs, b => b.activeSelf).Length);
 		Play.Do ("click Game/Talkd/Btns/close");
@@ -318,7 +303,7 @@ public class SessionTest {
 	public void TextAndChatShowColoursAndChatGoesByChannel () {
 		Play.Start ();
 		Play.Login ();
-		Assert.Equal ("[ffff00]欢迎来到正阳城！[-]你站在正阳城的[00ff00]广场[-]上。", Text (Info + "JHText"));
+		Assert.Equal ("[ffff00]欢迎来到正阳城！[-]你站在正阳城的[00ff00]广场[-]上。", Play.Text (Info + "JHText"));
 		Play.Do ("click " + Info + "ChatBtn");
 		Assert.Equal ("0 4", At ("Game/Chatd"));
 		Assert.Equal ("5000 0", At ("Game/Page1"));
@@ -330,14 +315,14 @@ public class SessionTest {
 		Play.Do ("type Game/Chatd/Input 这里有人吗？");
 		Play.Do ("click Game/Chatd/Send");
 		Assert.Equal ("say 这里有人吗？", Play.Sent ());
-		Play.Until (() => Text ("Game/Chatd/ChatText").Contains ("\n"));
-		Assert.Equal ("[00ffff]【仙界】逍遥子：[-]各位道友好！\n[00ff00]【本地】逍遥子：[-]这里有人吗？", Text ("Game/Chatd/ChatText"));
+		Play.Until (() => Play.Text ("Game/Chatd/ChatText").Contains ("\n"));
+		Assert.Equal ("[00ffff]【仙界】逍遥子：[-]各位道友好！\n[00ff00]【本地】逍遥子：[-]这里有人吗？", Play.Text ("Game/Chatd/ChatText"));
 
 		// Nothing goes out empty or too long.
 		Play.Do ("click Game/Chatd/Send");
 		Play.Do ("type Game/Chatd/Input " + new string ('啊', 1001));
 		Play.Do ("click Game/Chatd/Send");
-		Assert.True (Warned ("你的输入太长了！"));
+		Assert.True (Play.Warned ("你的输入太长了！"));
 		Assert.Null (Play.Sent (300));
 	}
 
@@ -358,7 +343,7 @@ public class SessionTest {
 		Play.Until (() => Active ("Login"));
 		Play.Do ("wait 0.05");
 		Assert.False (Active ("Game"));
-		Assert.Equal ("开始打怪", Text ("Game/Auto_fight/Start/Label"));
+		Assert.Equal ("开始打怪", Play.Text ("Game/Auto_fight/Start/Label"));
 		Assert.Equal ("-9493 0", At ("Game/Locking"));
 		Assert.Equal (0, Scene.Find (Info + "Map").transform.childCount);
 		foreach (Transform slot in Scene.Find ("Game/Page3/Bag/BagArray").transform) {
@@ -371,7 +356,7 @@ public class SessionTest {
 		Play.Do ("click Login/Logind/OK");
 		Play.Until (() => Active ("Game") && MyGlobal.MapId == "city");
 		Play.Do ("click Game/Auto_fight/Start");
-		Assert.True (Warned ("这里不能自动打怪。"));
+		Assert.True (Play.Warned ("这里不能自动打怪。"));
 		Assert.Equal ("login hero 123456", Play.Sent ());
 		Assert.Null (Play.Sent (300));
 	}

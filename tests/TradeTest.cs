@@ -20,10 +20,6 @@ public class TradeTest {
 		return Scene.Find (path).transform.localPosition;
 	}
 
-	static string Text (string path) {
-		return Play.Get<UILabel> (path).text;
-	}
-
 	// Null when there is no such object, which fails Assert.True and Assert.False alike.
 	static bool? Shown (string path) {
 		return Scene.Find (path)?.activeSelf;
@@ -37,13 +33,13 @@ public class TradeTest {
 		Play.Do ("click Game/Tabs/Bag");
 		Assert.Equal ("inv", Play.Sent ());
 		Play.Until (() => Pos ("Game/Page3").x == 0);
-		Assert.Equal ("储物背包", Text ("Game/Title"));
-		Assert.Equal ("1200", Text (B + "Money"));
-		Assert.Equal ("30", Text (B + "Guide"));
-		Assert.Equal ("逍遥剑", Text (B + "EquipArray/#jian1/Label"));
+		Assert.Equal ("储物背包", Play.Text ("Game/Title"));
+		Assert.Equal ("1200", Play.Text (B + "Money"));
+		Assert.Equal ("30", Play.Text (B + "Guide"));
+		Assert.Equal ("逍遥剑", Play.Text (B + "EquipArray/#jian1/Label"));
 		Assert.Equal ("jian", Play.Get<UISprite> (B + "EquipArray/#jian1").spriteName);
 		Assert.False (Shown (B + "EquipArray/3"));
-		Assert.Equal ("10", Text (B + "BagArray/#dan1/Count"));
+		Assert.Equal ("10", Play.Text (B + "BagArray/#dan1/Count"));
 		Assert.True (Shown (B + "BagArray/#dan1/Count"));
 		Assert.False (Shown (B + "BagArray/#jian2/Count"));
 		Assert.False (Shown (B + "BagArray/4"));
@@ -53,11 +49,11 @@ public class TradeTest {
 		// Wearing swaps the bag slot and the weapon slot; unwearing puts the armour in the first free slot.
 		Talk (B + "BagArray/#jian2", "wear #jian2");
 		Play.Until (() => Shown (B + "EquipArray/#jian2") == true);
-		Assert.Equal ("铁剑", Text (B + "EquipArray/#jian2/Label"));
-		Assert.Equal ("逍遥剑", Text (B + "BagArray/#jian1/Label"));
+		Assert.Equal ("铁剑", Play.Text (B + "EquipArray/#jian2/Label"));
+		Assert.Equal ("逍遥剑", Play.Text (B + "BagArray/#jian1/Label"));
 		Talk (B + "EquipArray/#yi1", "remove #yi1");
 		Play.Until (() => Shown (B + "BagArray/#yi1") == true);
-		Assert.Equal ("布衣", Text (B + "BagArray/#yi1/Label"));
+		Assert.Equal ("布衣", Play.Text (B + "BagArray/#yi1/Label"));
 		Assert.Equal (new Vector3 (75, 225, 0), Pos (B + "BagArray/#yi1"));
 		Assert.False (Shown (B + "EquipArray/null"));
 		// Wearing into an empty slot frees the bag slot.
@@ -67,7 +63,7 @@ public class TradeTest {
 
 		// itemnum sets the count, 0 hides it; itemdel empties the slot.
 		Play.Server.Send ("itemnum", "4", "#dan2");
-		Play.Until (() => Text (B + "BagArray/#dan2/Count") == "4");
+		Play.Until (() => Play.Text (B + "BagArray/#dan2/Count") == "4");
 		Play.Server.Send ("itemnum", "0", "#dan2");
 		Play.Until (() => Shown (B + "BagArray/#dan2/Count") == false);
 		Assert.True (Shown (B + "BagArray/#dan2"));
@@ -80,7 +76,7 @@ public class TradeTest {
 		Assert.Equal ("regular", Play.Sent ());
 		Play.Until (() => Shown (B + "BagArray/#dan1") == true);
 		Assert.Equal ("zbl_2", equip.mainTexture.name);
-		Assert.Equal ("10", Text (B + "BagArray/#dan1/Count"));
+		Assert.Equal ("10", Play.Text (B + "BagArray/#dan1/Count"));
 	}
 
 	// Job 14: the shop's rows, buy one, and buy many through the value prompt.
@@ -92,9 +88,9 @@ public class TradeTest {
 		Play.Until (() => Pos ("Game/BuyWind").x == 0);
 		Assert.Equal (new Vector3 (0, 147, 0), Pos ("Game/BuyWind"));
 		const string R = "Game/BuyWind/Scroll/Array/";
-		Assert.Equal ("结续丹", Text (R + "jiexudan/Name"));
-		Assert.Equal ("20灵石", Text (R + "jiexudan/Price"));
-		Assert.Equal ("回复气血", Text (R + "jiexudan/Info"));
+		Assert.Equal ("结续丹", Play.Text (R + "jiexudan/Name"));
+		Assert.Equal ("20灵石", Play.Text (R + "jiexudan/Price"));
+		Assert.Equal ("回复气血", Play.Text (R + "jiexudan/Info"));
 		Assert.Equal (-367f, Pos (R + "jiexudan").y);
 		Assert.Equal (423, Play.Get<UIWidget> ("Game/BuyWind/Scroll/Array").height);
 		Play.Do ("click " + R + "peiyuandan/BuyOne");
@@ -103,7 +99,7 @@ public class TradeTest {
 		// Buy many opens the prompt; its OK (named after the command) sends the amount, Cancel nothing.
 		Play.Do ("click " + R + "tiejian/BuyMany");
 		Assert.Equal (Vector3.zero, Pos ("Game/ValueWind"));
-		Assert.Equal ("请输入购买数量", Text ("Game/ValueWind/Title"));
+		Assert.Equal ("请输入购买数量", Play.Text ("Game/ValueWind/Title"));
 		Play.Do ("type Game/ValueWind/Input 3");
 		Play.Do ("click Game/ValueWind/buy tiejian 铁剑");
 		Assert.Equal ("buy tiejian 铁剑 3", Play.Sent ());
@@ -129,7 +125,7 @@ public class TradeTest {
 		Play.Do ("click Game/Page2/Score/XSListBtn");
 		Assert.Equal ("list2", Play.Sent ());
 		Play.Until (() => Pos ("Game/XSBuyWind").x == 0);
-		Assert.Equal ("仙石：100", Text ("Game/XSBuyWind/Money"));
+		Assert.Equal ("仙石：100", Play.Text ("Game/XSBuyWind/Money"));
 		Transform rows = Scene.Find ("Game/XSBuyWind/Scroll/Array").transform;
 		Assert.Equal (2, rows.childCount);
 		Assert.Equal ("还魂丹", rows.GetChild (1).GetChild (0).GetComponent<UILabel> ().text);
@@ -151,16 +147,16 @@ public class TradeTest {
 		Talk (Jianhun, "store");
 		Play.Until (() => Shown ("Game/CKWind/Array/1") == true);
 		Assert.Equal (new Vector3 (0, -286, 0), Pos ("Game/CKWind"));
-		Assert.Equal ("仓库 -容量(2/20)", Text ("Game/CKWind/Title"));
-		Assert.Equal ("玄铁", Text ("Game/CKWind/Array/0/Look/Label"));
-		Assert.Equal ("原地复活", Text ("Game/CKWind/Array/1/Info"));
+		Assert.Equal ("仓库 -容量(2/20)", Play.Text ("Game/CKWind/Title"));
+		Assert.Equal ("玄铁", Play.Text ("Game/CKWind/Array/0/Look/Label"));
+		Assert.Equal ("原地复活", Play.Text ("Game/CKWind/Array/1/Info"));
 		Assert.Equal (-226f, Pos ("Game/CKWind/Array/1").y);
 		Play.Do ("click Game/CKWind/Array/1/Take");
 		Assert.Equal ("q 1", Play.Sent ());
 		Play.Do ("click Game/CKWind/Array/0/Look");
 		Assert.Equal ("l 0", Play.Sent ());
 		Play.Server.Send ("store", "0", "20");
-		Play.Until (() => Text ("Game/CKWind/Title") == "仓库 -容量(0/20)");
+		Play.Until (() => Play.Text ("Game/CKWind/Title") == "仓库 -容量(0/20)");
 		Play.Do ("wait 0.05");
 		Assert.Equal (0, Scene.Find ("Game/CKWind/Array").transform.childCount);
 		Play.Do ("click Game/CKWind/Close");
@@ -175,10 +171,10 @@ public class TradeTest {
 		Talk (Jianhun, "give");
 		Play.Until (() => Shown ("Game/Exchange/#dan1") == true);
 		Assert.Equal (new Vector3 (0, -286, 0), Pos ("Game/Exchange"));
-		Assert.Equal ("铁剑", Text ("Game/Exchange/#jian2/Label"));
+		Assert.Equal ("铁剑", Play.Text ("Game/Exchange/#jian2/Label"));
 		Assert.Equal ("jian", Play.Get<UISprite> ("Game/Exchange/#jian2").spriteName);
 		Assert.False (Shown ("Game/Exchange/#jian2/Count"));
-		Assert.Equal ("10", Text ("Game/Exchange/#dan1/Count"));
+		Assert.Equal ("10", Play.Text ("Game/Exchange/#dan1/Count"));
 		Assert.False (Shown ("Game/Exchange/4"));
 		Play.Do ("click Game/Exchange/#dan1");
 		Assert.Equal ("give desc jianhun #dan1", Play.Sent ());
@@ -201,11 +197,11 @@ public class TradeTest {
 		const string S = "Game/PaiMaiWind/Scroll/";
 		Play.Until (() => Shown (S + "Array3/pm3") == true);
 		Assert.Equal (new Vector3 (0, 147, 0), Pos ("Game/PaiMaiWind"));
-		Assert.Equal ("1200", Text ("Game/PaiMaiWind/LingShi"));
-		Assert.Equal ("青锋剑", Text (S + "Array1/pm1/Name"));
-		Assert.Equal ("500", Text (S + "Array1/pm1/Price"));
-		Assert.Equal ("1件", Text (S + "Array1/pm1/Count"));
-		Assert.Equal ("20件", Text (S + "Array2/pm2/Count"));
+		Assert.Equal ("1200", Play.Text ("Game/PaiMaiWind/LingShi"));
+		Assert.Equal ("青锋剑", Play.Text (S + "Array1/pm1/Name"));
+		Assert.Equal ("500", Play.Text (S + "Array1/pm1/Price"));
+		Assert.Equal ("1件", Play.Text (S + "Array1/pm1/Count"));
+		Assert.Equal ("20件", Play.Text (S + "Array2/pm2/Count"));
 		Assert.Equal (0f, Pos (S + "Array1").x);
 		Assert.Equal (-1094f, Pos (S + "Array2").x);
 		Assert.False (Shown (S + "Array1/pm1/yunzhonghe"));
@@ -232,14 +228,14 @@ public class TradeTest {
 		Play.Login ();
 		Talk (Jianhun, "split #dan1");
 		Play.Until (() => Pos ("Game/UnPack").x == 0);
-		Assert.Equal ("拆分培元丹", Text ("Game/UnPack/Info"));
-		Assert.Equal ("1份", Text ("Game/UnPack/Con"));
+		Assert.Equal ("拆分培元丹", Play.Text ("Game/UnPack/Info"));
+		Assert.Equal ("1份", Play.Text ("Game/UnPack/Con"));
 		Play.Do ("slide Game/UnPack/Slider 1");
-		Assert.Equal ("9份", Text ("Game/UnPack/Con"));
+		Assert.Equal ("9份", Play.Text ("Game/UnPack/Con"));
 		Play.Do ("slide Game/UnPack/Slider 0");
-		Assert.Equal ("1份", Text ("Game/UnPack/Con"));
+		Assert.Equal ("1份", Play.Text ("Game/UnPack/Con"));
 		Play.Do ("slide Game/UnPack/Slider 0.35");
-		Assert.Equal ("3份", Text ("Game/UnPack/Con"));
+		Assert.Equal ("3份", Play.Text ("Game/UnPack/Con"));
 		Play.Do ("click Game/UnPack/OK");
 		Assert.Equal ("unpack #dan1 3", Play.Sent ());
 		Assert.Equal (-4763f, Pos ("Game/UnPack").x);

@@ -84,7 +84,6 @@ public class UIAtlas : Object {
 }
 
 public class UIWidget : MonoBehaviour {
-	public int width = 100;
 	public int height = 100;
 	public Color color = Color.white;
 	// Set by a renderer; here the host may set it.

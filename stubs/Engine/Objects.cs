@@ -36,10 +36,6 @@ namespace UnityEngine {
 			return !IsNull (o);
 		}
 
-		public override string ToString () {
-			return name;
-		}
-
 		// Takes effect at the end of the frame.
 		public static void Destroy (Object obj) {
 			if (!IsNull (obj)) {
@@ -87,9 +83,6 @@ namespace UnityEngine {
 
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
-
-		public GameObject () : this ("New Game Object") {
-		}
 
 		public GameObject (string name) {
 			this.name = name;
@@ -240,7 +233,6 @@ namespace UnityEngine {
 
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion localRotation = Quaternion.identity;
 
 		public Vector3 position {
 			get { return m_Parent == null ? localPosition : m_Parent.position + localPosition; }

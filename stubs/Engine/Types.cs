@@ -54,21 +54,9 @@ namespace UnityEngine {
 			return new Vector3 (a.x * d, a.y * d, a.z * d);
 		}
 
-		public static bool operator == (Vector3 a, Vector3 b) {
-			return Distance (a, b) < 1e-5f;
-		}
-
-		public static bool operator != (Vector3 a, Vector3 b) {
-			return !(a == b);
-		}
-
 		public static float Distance (Vector3 a, Vector3 b) {
 			Vector3 d = a - b;
 			return (float)Math.Sqrt (d.x * d.x + d.y * d.y + d.z * d.z);
-		}
-
-		public override string ToString () {
-			return string.Format ("({0:0.0}, {1:0.0}, {2:0.0})", x, y, z);
 		}
 	}
 
@@ -101,10 +89,6 @@ namespace UnityEngine {
 
 		public static bool operator != (Color x, Color y) {
 			return !(x == y);
-		}
-
-		public override string ToString () {
-			return string.Format ("RGBA({0:0.###}, {1:0.###}, {2:0.###}, {3:0.###})", r, g, b, a);
 		}
 	}
 
