@@ -109,6 +109,7 @@ public class Analyse : MonoBehaviour {
 				break;
 			case "init":
 				Net.Close();
+				MyGlobal.NowMapMusic = string.Empty;
 				InitObj.OpenInit();
 				break;
 			case "text":

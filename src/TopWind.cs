@@ -32,11 +32,8 @@ public class TopWind : MonoBehaviour {
 				continue;
 			}
 			string[] dataStr = str [i].Split ('|');
-			// Slots are found by their names "1", "2" and so on; renaming a slot below means it is
-			// not found again on the next open.
 			Transform tf = gameObject.transform.FindChild ((i + 1).ToString());
 			if (tf != null) {
-				tf.name = dataStr [1];
 				tf.GetChild (0).GetComponent<UILabel> ().text = dataStr [0];
 				tf.GetChild (1).GetComponent<UILabel> ().text = dataStr [2];
 			}

@@ -97,14 +97,16 @@ public class FightTest {
 		Assert.Equal ("凌波微步", Play.Get<UILabel> (Skills + "凌波微步/Label").text);
 		Assert.False (Scene.Find (Skills + "Skill4").activeSelf);
 
-		// The world answers pfm (cool-down 5 s), pfmhit of 300 on the bear and blood of -50 MP.
+		// The world answers pfm (cool-down 5 s), pfmhit of 300 on the bear and blood of -50 MP, the HP bar kept.
+		Hit ("1000", "120", "xiong", "hero");
+		Play.Until (() => Hud (me, "120"));
 		Play.Do ("click " + Skills + "逍遥剑法");
 		Assert.Equal ("perform 逍遥剑法", Play.Sent ());
 		Play.Until (() => Hud (me, "法力：-50"));
 		Assert.True (Hud (me, "逍遥剑法"));
 		Assert.True (Hud (xiong, "300"));
 		Assert.Equal (0.85f, Bar (xiong), 3);
-		Assert.Equal (0.9f, Bar (me), 3);
+		Assert.Equal (0.88f, Bar (me), 3);
 		Assert.InRange (Play.Get<UISprite> (Skills + "逍遥剑法/CD").fillAmount, 0.9f, 1f);
 		Play.Do ("click " + Skills + "逍遥剑法");
 		Assert.Null (Play.Sent (300));

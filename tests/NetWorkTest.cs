@@ -25,7 +25,7 @@ public class NetWorkTest {
 		Assert.Equal ("say 你好\n", Encoding.UTF8.GetString (line, 0, got));
 
 		// A packet split across writes arrives whole, and only once it is whole.
-		byte[] payload = Encoding.UTF8.GetBytes ("text\0\x1b[1;31m剑魂\x1b[2;37;0m来了\0");
+		byte[] payload = Encoding.UTF8.GetBytes ("text\0\x1b[1;31m剑魂\x1b[2;37;0m来了\x1b[37m白\0");
 		byte[] buf = new byte[65536];
 		stream.Write (BitConverter.GetBytes (payload.Length), 0, 4);
 		stream.Write (payload, 0, 3);
@@ -42,7 +42,7 @@ public class NetWorkTest {
 		int pos = net.GetStringAndLength (buf, ref name, 0);
 		pos += net.GetStringAndLength (buf, ref text, pos);
 		Assert.Equal ("text", name);
-		Assert.Equal ("[ff0000]剑魂[-]来了", text);
+		Assert.Equal ("[ff0000]剑魂[-]来了[c0c0c0]白", text);
 		Assert.Equal (length, pos);
 
 		// Close drops what was not read.

@@ -162,6 +162,14 @@ public class PagesTest {
 		Assert.Equal ("http://game.example/game/index/index/id/hero", Application.openedURL);
 		Play.Do ("click " + W + "Close");
 		Assert.Equal (5000, At ("Game/SoundVol").x);
+
+		// After a restart the toggles show the file, and saving another setting keeps it.
+		Scene.Build ();
+		Play.Login ();
+		Assert.False (Play.Get<UIToggle> (W + "OtherFights").value);
+		Play.Do ("slide " + W + "Talk_Scroll_Bar 0.5");
+		Click (W + "OK", "set 1 0");
+		Assert.Contains ("OtherFights=\"0\"", File.ReadAllText (MyGlobal.ConfigPath));
 	}
 
 	// Job 24, team: members shown; the remove button sends "team - <id>"; state 0 hides it.
@@ -181,17 +189,20 @@ public class PagesTest {
 		Assert.Equal (-5967, At ("Game/TeamWind").x);
 	}
 
-	// Job 25, ranking: slots filled from the rows.
+	// Job 25, ranking: slots filled from the rows, and filled again by the next ranking.
 	[Fact]
 	public void RankingFillsItsSlotsFromTheRows () {
 		Start ();
 		const string T = "Game/TopWind/";
+		string Row (int i) => Play.Text (T + i + "/Name") + " " + Play.Text (T + i + "/Value");
 		Click (Score + "TopBtn", "top");
 		Play.Until (() => At ("Game/TopWind").x == 0);
-		Assert.Equal ("Close hero yunzhonghe duanyu 4 5 6 7 8 9 10", Names ("Game/TopWind"));
-		Assert.Equal ("逍遥子 10级 段誉 8级", Play.Text (T + "hero/Name") + " " + Play.Text (T + "hero/Value") + " " + Play.Text (T + "duanyu/Name") + " " + Play.Text (T + "duanyu/Value"));
+		Assert.Equal ("逍遥子 10级 段誉 8级", Row (1) + " " + Row (3));
 		Play.Do ("click " + T + "Close");
 		Assert.Equal (11666, At ("Game/TopWind").x);
+		Play.Server.Send ("top", "段誉|duanyu|12级\n云中鹤|yunzhonghe|11级\n逍遥子|hero|10级\n虚竹|xuzhu|9级");
+		Play.Until (() => At ("Game/TopWind").x == 0);
+		Assert.Equal ("段誉 12级 云中鹤 11级 虚竹 9级", Row (1) + " " + Row (2) + " " + Row (4));
 	}
 
 	// Job 27, guild: org opens page 5 with its fields; an empty notice → "暂无公告！"; members and

@@ -30,7 +30,7 @@ public class SessionTest {
 	}
 
 	static string OneShot (string source) {
-		AudioClip clip = Play.Get<AudioSource> ("Back/" + source).oneShotClip;
+		AudioClip clip = Play.Get<AudioSource> (source).oneShotClip;
 		return clip == null ? null : clip.name;
 	}
 
@@ -326,7 +326,7 @@ public class SessionTest {
 		Assert.Null (Play.Sent (300));
 	}
 
-	// Job 31: init ends auto fight, clears map and bag, and shows the login screen.
+	// Job 31: init ends auto fight, clears map and bag, and shows the login screen; in again, the map's music plays.
 	[Fact]
 	public void InitEndsAutoFightAndShowsTheLogin () {
 		Play.Start ();
@@ -359,9 +359,15 @@ public class SessionTest {
 		Assert.True (Play.Warned ("这里不能自动打怪。"));
 		Assert.Equal ("login hero 123456", Play.Sent ());
 		Assert.Null (Play.Sent (300));
+
+		// Back to start from the city and in again: the city's music plays once more.
+		Play.Server.Send ("init");
+		Play.Until (() => Active ("Login"));
+		Play.Do ("click Login/Logind/OK");
+		Play.Until (() => Active ("Game") && Play.Get<AudioSource> ("Back/Music").clip.name == "city");
 	}
 
-	// Job 32: the music of a map, the fight sound and a talk.
+	// Job 32: the music of a map, the fight sound and a talk on the dialogue's source, stopped as it closes.
 	[Fact]
 	public void SoundsPlayMusicFightAndTalk () {
 		Play.Start ();
@@ -372,11 +378,12 @@ public class SessionTest {
 		Play.Do ("click " + Objs + "jianhun");
 		Play.Until (() => Active ("Game/Talkd/Btns/talk jianhun"));
 		Play.Do ("click Game/Talkd/Btns/talk jianhun");
-		Play.Until (() => OneShot ("Talk") == "jianhun");
+		Play.Until (() => OneShot ("Game/Talkd") == "jianhun");
 		Play.Do ("click " + Objs + "jianhun");
 		Play.Until (() => At ("Game/Talkd") == "0 409");
 		Play.Do ("click Game/Talkd/Btns/music");
 		Play.Until (() => music.clip.name == "login2");
+		Assert.Null (OneShot ("Game/Talkd"));
 		// Another room of the same map keeps the tune; a new map plays its own.
 		Drain ();
 		ToCity ();
@@ -385,6 +392,6 @@ public class SessionTest {
 		Assert.Equal ("map8", music.clip.name);
 		Assert.True (music.isPlaying);
 		Play.Server.Send ("sound", "fight");
-		Play.Until (() => OneShot ("Sound") == "fight");
+		Play.Until (() => OneShot ("Back/Sound") == "fight");
 	}
 }

@@ -139,7 +139,7 @@ public static class Scene {
 		PlayerLoop.Clear ();
 		roots.Clear ();
 
-		// The object of the main scripts, with the music, sound and talk sources and the warnings.
+		// The object of the main scripts, with the music and sound sources and the warnings.
 		GameObject back = Make ("Back", null);
 		Init init = back.AddComponent<Init> ();
 		MainButtonCol col = back.AddComponent<MainButtonCol> ();
@@ -147,7 +147,6 @@ public static class Scene {
 		back.AddComponent<AppStatusBar> ();
 		init.MusicSource = Add<AudioSource> ("Music", back);
 		init.SoundSource = Add<AudioSource> ("Sound", back);
-		init.TalkSource = Add<AudioSource> ("Talk", back);
 		HUDText warn = Add<HUDText> ("Warning", back, 0, 300);
 
 		// Login: the server list, then the login and register windows.
@@ -398,7 +397,8 @@ public static class Scene {
 		// The dialogs, each where its script hides it.
 		GameObject talkObj = Make ("Talkd", game, 5000, 0);
 		Talkd talk = talkObj.AddComponent<Talkd> ();
-		talkObj.AddComponent<AudioSource> ();
+		// The dialogue's own source plays the NPC's voice, so closing the dialogue stops it.
+		init.TalkSource = talkObj.AddComponent<AudioSource> ();
 		talk.ObjWind = objdObj;
 		talk.PicObj = Sprite ("Pic", talkObj, -400, 300, "");
 		talk.TitleText = Label ("Title", talkObj, 0, 300);
@@ -512,6 +512,8 @@ public static class Scene {
 		init.GiftToggle = Toggle ("Gifts", svObj, 200, 0, "掉落信息");
 		init.OtherFightToggle = Toggle ("OtherFights", svObj, -200, -100, "他人战斗");
 		init.FixedFightsToggle = auto.FixedFightsObj = Toggle ("FixedFights", svObj, 200, -100, "定点打怪");
+		// The toggles start at the defaults of the config file, before their handlers are wired.
+		init.ShowUserNameToggle.value = init.GiftToggle.value = init.OtherFightToggle.value = true;
 		On (init.ShowUserNameToggle.onChange, sv, "IfSaveUserNameChange", init.ShowUserNameToggle);
 		On (init.GiftToggle.onChange, sv, "Gifts", init.GiftToggle);
 		On (init.OtherFightToggle.onChange, sv, "IfOtherFights", init.OtherFightToggle);

@@ -220,8 +220,10 @@ namespace UnityEngine {
 			oneShotClip = clip;
 		}
 
+		// Ends what the source plays, its one-shot included.
 		public void Stop () {
 			isPlaying = false;
+			oneShotClip = null;
 		}
 	}
 
