@@ -7,7 +7,7 @@ using UnityEngine;
 ///
 /// ask()                       login, or register when MyGlobal.reg_data is set
 /// fail(text)                  warning, connection closed
-/// enter()                     login screen off, game on page 1
+/// enter()                     name and password saved, login screen off, game on page 1
 /// init()                      connection closed, back to the start screen
 /// text(text) chat(text)       a line on the story or chat label
 /// warn(text)                  warning
@@ -33,6 +33,7 @@ using UnityEngine;
 /// </summary>
 public class Analyse : MonoBehaviour {
 
+	public Logind LogindObj;
 	public LoadMap MapPanel;
 	public GameObject BagWindObj;
 	public Score ScoreObj;
@@ -103,6 +104,7 @@ public class Analyse : MonoBehaviour {
 				Net.Close();
 				break;
 			case "enter":
+				LogindObj.SaveUserName();   //登录成功才保存用户名和密码
 				InitObj.LogindObj.SetActive(false);
 				InitObj.GameAppObj.SetActive(true);
 				ButtonCol.ShowPage(1);

@@ -16,6 +16,7 @@ public class JinDuTiao : MonoBehaviour {
 		TitleObj.text = title;
 		this.gameObject.transform.localPosition = new Vector3(0,-500,0);
 		Bad = false;
+		StopAllCoroutines();
 		StartCoroutine(ProgressStart());
 	}
 	

@@ -168,9 +168,8 @@ public class Job : MonoBehaviour {
 				// that SortArray does not lay it out.
 				obj.parent = null;
 				Destroy(obj.gameObject);
-				if (MakeJuQingJob(JobIndex+5)) {
-					SortArray(JuQingJobArrayObj);
-				}
+				MakeJuQingJob(JobIndex+5);
+				SortArray(JuQingJobArrayObj);
 			}
 		}
 		
@@ -201,9 +200,8 @@ public class Job : MonoBehaviour {
 			if (index<LlJobNumber) {
 				obj.parent = null;
 				Destroy(obj.gameObject);
-				if (MakeLilianJob(LlJobIndex+5)) {
-					SortArray(LiLianJobArrayObj);
-				}
+				MakeLilianJob(LlJobIndex+5);
+				SortArray(LiLianJobArrayObj);
 			}
 		}
 		
@@ -288,6 +286,7 @@ public class Job : MonoBehaviour {
 			CloneObj.transform.GetChild(1).gameObject.SetActive(false);
 		} else {
 			idx += 5;
+			CloneObj.transform.GetChild(1).gameObject.SetActive(true);
 			CloneObj.transform.GetChild(1).gameObject.name = sl_text.Substring(idx,idx2-idx);
 			UIEventListener.Get(CloneObj.transform.GetChild(1).gameObject).onClick = BtnClick;
 		}

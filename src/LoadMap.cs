@@ -143,6 +143,10 @@ public class LoadMap : MonoBehaviour {
 			Net.Send("look");
 			return;
 		}
+		//没有标记的方块就不能判断方向
+		if(!NowBtn){
+			return;
+		}
 		
 		Vector3 Now = NowBtn.transform.localPosition;
 		Vector3 Next = btn.transform.localPosition;

@@ -70,7 +70,7 @@ public class Logind : MonoBehaviour {
 			if(xe.Name=="UserInfo")
 			{
 				xe.SetAttribute("UserName",MyGlobal.ID);
-				xe.SetAttribute("Password",MyGlobal.Passwd);
+				xe.SetAttribute("Password",xe.GetAttribute("ShowName")=="1"?MyGlobal.Passwd:string.Empty);   //记住账号时才保存密码
 			}
 		}
 		xDoc.Save(MyGlobal.ConfigPath);
@@ -82,7 +82,6 @@ public class Logind : MonoBehaviour {
 			MyGlobal.ID=InputName.value.Replace(" ",string.Empty);
 			MyGlobal.Passwd=InputPassword.value.Replace(" ",string.Empty);
 			Net.Create(MyGlobal.addr);
-			SaveUserName();
 			
 		}else if(btn==ZCButtonObj)
 		{

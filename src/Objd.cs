@@ -39,6 +39,8 @@ public class Objd : MonoBehaviour {
 		for (int i = 0; i < ObjArray.transform.childCount; i++) {
 			Object.Destroy(ObjArray.transform.GetChild(i).gameObject);
 		}
+		// The old buttons leave the list at once, so the cap of 80 in AddObj counts only new ones.
+		ObjArray.transform.DetachChildren ();
 		ObjPosX = 30f;
 		ObjPosY = -60f;
 		MyCount = 0;
@@ -108,10 +110,11 @@ public class Objd : MonoBehaviour {
 		GameObject obj = null;
 		string[] Datas;
 		string[] Datastr = data.Split ('|');
-		for (int k = 0; k < Datastr.Length; k++) 
+		for (int k = 0; k < Datastr.Length && ObjArray.transform.childCount < 80; k++) 
 		{
+		obj = null;
 		Datas = Datastr [k].Split ('&');
-		if (Datas.Length < 3) {
+		if (Datas.Length < 4) {
 			// A short entry stops the whole batch, not just that entry.
 			return;
 		}
@@ -144,8 +147,7 @@ public class Objd : MonoBehaviour {
 			}
 		}
 		
-		// An unknown type leaves obj as it was. On the first entry that means null and the batch
-		// stops.
+		// An unknown type leaves obj null and the batch stops.
 		if (!obj) {
 			return;
 		}

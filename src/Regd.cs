@@ -65,7 +65,6 @@ public class Regd : MonoBehaviour {
 			MyGlobal.ID=ID;
 			MyGlobal.Passwd=Password;
 			
-			LoginWind.GetComponent<Logind>().SaveUserName();			//保存密码，设置后将储存
 			LoginWind.GetComponent<Logind>().InputName.value=ID;
 			LoginWind.GetComponent<Logind>().InputPassword.value=Password;
 			

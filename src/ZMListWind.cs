@@ -29,9 +29,10 @@ public class ZMListWind : MonoBehaviour {
 	void BtnOnClick (GameObject btn)
 	{
 		if (JoinBtn == btn) {
-			// If no row has been clicked, SelOrgName is still empty and the request goes out with
-			// no guild name.
-			MyNetWork.GetInstance ().Send ("org + " + SelOrgName);
+			// Nothing is sent until a row has been clicked.
+			if (SelOrgName != string.Empty) {
+				MyNetWork.GetInstance ().Send ("org + " + SelOrgName);
+			}
 		} else {
 			Close ();
 		}
@@ -62,9 +63,8 @@ public class ZMListWind : MonoBehaviour {
 		UIEventListener.Get (ItemObj).onClick = SelBtnOnClick;
 
 		IndexY -= 64;
-		// Starting from 54, the heights run 64, 138, 424 for the first three rows, so the height
-		// does not grow linearly with the row count.
-		IndexH = IndexH * Index + 10;
+		// The height grows 64 a row: 74, 138, 202 for the first three rows.
+		IndexH = 64 * Index + 10;
 		ObjArray.GetComponent<UIWidget> ().height = IndexH;
 		Index++;
 	}

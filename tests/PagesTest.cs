@@ -239,7 +239,7 @@ public class PagesTest {
 		Assert.Equal (1234, At (Z + "Join").x);
 	}
 
-	// Job 28, guild list: rows; the chosen row's join sends "org + <name>".
+	// Job 28, guild list: rows and the list's height; the chosen row's join sends "org + <name>".
 	[Fact]
 	public void GuildListJoinsTheChosenGuild () {
 		Start ();
@@ -251,6 +251,10 @@ public class PagesTest {
 		Assert.Equal ("逍遥派 星宿派", Names (L + "Array"));
 		Assert.Equal ("丁春秋 30/50", Play.Text (L + "Array/星宿派/Master") + " " + Play.Text (L + "Array/星宿派/Size"));
 		Assert.Equal (-97, At (L + "Array/星宿派").y);
+		// The list grows 64 a row.
+		Play.Server.Send ("orgitem", "丐帮", "乔峰", "40/50");
+		Play.Until (() => Names (L + "Array") == "逍遥派 星宿派 丐帮");
+		Assert.Equal (202, Play.Get<UIWidget> (L + "Array").height);
 		Play.Do ("click " + L + "Array/逍遥派");
 		Play.Do ("click " + L + "Array/星宿派");
 		Assert.True (Play.Get<UIButton> (L + "Array/星宿派").defaultColor == new Color32 (216, 178, 97, 255));

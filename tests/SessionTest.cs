@@ -102,6 +102,8 @@ public class SessionTest {
 		Assert.Equal ("login hero bad", Play.Next ());
 		Play.Until (() => Play.Warned ("密码错误"));
 		Assert.True (Active ("Login/Logind"));
+		// Nothing is saved until a login succeeds.
+		Assert.DoesNotContain ("bad", File.ReadAllText (MyGlobal.ConfigPath));
 		Play.Do ("click Login/Logind/Exit");
 		Assert.True (Active ("Login/SelServer"));
 		PickServer ();
@@ -129,6 +131,12 @@ public class SessionTest {
 		PickServer ();
 		Assert.Equal ("", Input ("Login/Logind/Name"));
 		Assert.Equal ("", Input ("Login/Logind/Password"));
+		// With ShowName 0 a login keeps the name but no password.
+		Play.Do ("type Login/Logind/Name hero");
+		Play.Do ("type Login/Logind/Password 123456");
+		Play.Do ("click Login/Logind/OK");
+		Play.Until (() => Active ("Game"));
+		Assert.Contains ("UserName=\"hero\" Password=\"\"", File.ReadAllText (MyGlobal.ConfigPath));
 	}
 
 	// Job 3: register, an empty field, the head picture.

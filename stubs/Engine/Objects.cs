@@ -210,6 +210,10 @@ namespace UnityEngine {
 			return co;
 		}
 
+		public void StopAllCoroutines () {
+			PlayerLoop.coroutines.RemoveAll (co => co.owner == (object)this);
+		}
+
 		public void Invoke (string methodName, float time) {
 			InvokeRepeating (methodName, time, -1);
 		}
@@ -252,6 +256,12 @@ namespace UnityEngine {
 					value.children.Add (this);
 				}
 				position = world;
+			}
+		}
+
+		public void DetachChildren () {
+			foreach (Transform child in children.ToArray ()) {
+				child.parent = null;
 			}
 		}
 
