@@ -33,7 +33,7 @@ using UnityEngine;
 /// </summary>
 public class Analyse : MonoBehaviour {
 
-	public Logind LogindObj;
+	public Logind LoginWindObj;
 	public LoadMap MapPanel;
 	public GameObject BagWindObj;
 	public Score ScoreObj;
@@ -104,7 +104,7 @@ public class Analyse : MonoBehaviour {
 				Net.Close();
 				break;
 			case "enter":
-				LogindObj.SaveUserName();   //登录成功才保存用户名和密码
+				LoginWindObj.SaveUserName();   //登录成功才保存用户名和密码
 				InitObj.LogindObj.SetActive(false);
 				InitObj.GameAppObj.SetActive(true);
 				ButtonCol.ShowPage(1);

@@ -103,15 +103,15 @@ public class Objd : MonoBehaviour {
 	/// </summary>
 	public void AddObj (string data)
 	{
-		if (ObjArray.transform.childCount >= 80) {
-			return;
-		}
 		string type = string.Empty;
 		GameObject obj = null;
 		string[] Datas;
 		string[] Datastr = data.Split ('|');
-		for (int k = 0; k < Datastr.Length && ObjArray.transform.childCount < 80; k++) 
+		for (int k = 0; k < Datastr.Length; k++) 
 		{
+		if (ObjArray.transform.childCount >= 80) {
+			return;
+		}
 		obj = null;
 		Datas = Datastr [k].Split ('&');
 		if (Datas.Length < 4) {

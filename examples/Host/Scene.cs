@@ -558,7 +558,7 @@ public static class Scene {
 		col.ZMListObj = zmlObj;
 		col.AttackWindObj = fight;
 		col.ChatWindObj = chatObj;
-		ana.LogindObj = logind;
+		ana.LoginWindObj = logind;
 		ana.MapPanel = map;
 		ana.BagWindObj = bagObj;
 		ana.ScoreObj = score;
