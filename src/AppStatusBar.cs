@@ -23,8 +23,8 @@ public class AppStatusBar : MonoBehaviour
 	//檢查是否為模擬器
 	public bool IsEmulator()
 	{
-		AndroidJavaClass baldr = new AndroidJavaClass("android.os.Build");
-		string fingerPrint = baldr.GetStatic<string>("FINGERPRINT");
+		AndroidJavaClass build = new AndroidJavaClass("android.os.Build");
+		string fingerPrint = build.GetStatic<string>("FINGERPRINT");
 		return fingerPrint.Contains("generic");
 	}
 }

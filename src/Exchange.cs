@@ -45,22 +45,22 @@ public class Exchange : MonoBehaviour {
 	
 	public void OpenExcWind(string data){
 		InitWind();
-		string[] data0 = data.Split('&');
+		string[] parts = data.Split('&');
 		// An empty first part means there is nothing to give. The part after '&' is the target id.
-		if(data0[0].Equals(string.Empty)){
+		if(parts[0].Equals(string.Empty)){
 			WarningObj.Add("你身上没有任何东西可赠送！",Color.red,1f);
 			return;
 		}
 		GameObject obj;
 		string[] itemInfo;
-		string[] one = data0[0].Split('|');
-		for(int i = 0 ; i < one.Length ;i ++){
+		string[] items = parts[0].Split('|');
+		for(int i = 0 ; i < items.Length ;i ++){
 			// At most 40 slots are filled.
 			if(i > 39){
 				break;
 			}
 			
-			itemInfo = one[i].Split('#');
+			itemInfo = items[i].Split('#');
 			obj = this.gameObject.transform.GetChild(i).gameObject;
 			// Fields are 0 title, 1 id, 2 sprite, 3 count. The "#id" name is what the give command
 			// sends, and a count of "0" hides the count label.
@@ -81,7 +81,7 @@ public class Exchange : MonoBehaviour {
 			obj.SetActive(true);
 		}
 		//初始化目标编号
-		WhoID = data0[1];
+		WhoID = parts[1];
 		this.gameObject.transform.localPosition = new Vector3(0,-286,0);
 	}
 	

@@ -49,8 +49,8 @@ public class Init : MonoBehaviour {
 		bool versinChecking = false;
 		XmlDocument xDoc = new XmlDocument();
 		xDoc.Load(MyGlobal.ConfigPath);
-		XmlNodeList cityList = xDoc.SelectSingleNode("GameApp").ChildNodes;  //返回子节点列表
-		foreach(XmlElement xe in cityList)
+		XmlNodeList nodeList = xDoc.SelectSingleNode("GameApp").ChildNodes;  //返回子节点列表
+		foreach(XmlElement xe in nodeList)
 		{
 			if(xe.Name=="Version")
 			{

@@ -5,7 +5,7 @@ public class JinDuTiao : MonoBehaviour {
 	public UILabel TitleObj;
 	private int RunTime = 0;
 	private float RunValue = 0;
-	private bool Bad = false;
+	private bool Closed = false;
 	
 	public void Open(int time ,string title){
 		RunTime = time;
@@ -15,7 +15,7 @@ public class JinDuTiao : MonoBehaviour {
 		this.gameObject.GetComponent<UISlider>().value = 0;
 		TitleObj.text = title;
 		this.gameObject.transform.localPosition = new Vector3(0,-500,0);
-		Bad = false;
+		Closed = false;
 		StopAllCoroutines();
 		StartCoroutine(ProgressStart());
 	}
@@ -24,7 +24,7 @@ public class JinDuTiao : MonoBehaviour {
 		while(true){
 			yield return new WaitForEndOfFrame();
 			// Close makes the loop stop at the next end of frame.
-			if(Bad){
+			if(Closed){
 				break;
 			}
 			this.gameObject.GetComponent<UISlider>().value += Time.deltaTime * RunValue;
@@ -36,7 +36,7 @@ public class JinDuTiao : MonoBehaviour {
 	}
 	
 	public void Close(){
-		Bad = true;
+		Closed = true;
 		this.gameObject.transform.localPosition = new Vector3(-4774,-500,0);
 	}
 }

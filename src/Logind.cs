@@ -39,8 +39,8 @@ public class Logind : MonoBehaviour {
 		//读取配置文件
 		XmlDocument xDoc = new XmlDocument();
 		xDoc.Load(MyGlobal.ConfigPath);
-		XmlNodeList cityList = xDoc.SelectSingleNode("GameApp").ChildNodes;  //返回子节点列表
-		foreach(XmlElement xe in cityList)
+		XmlNodeList nodeList = xDoc.SelectSingleNode("GameApp").ChildNodes;  //返回子节点列表
+		foreach(XmlElement xe in nodeList)
 		{
 			if(xe.Name=="UserInfo")
 			{
@@ -64,8 +64,8 @@ public class Logind : MonoBehaviour {
 	{
 		XmlDocument xDoc = new XmlDocument();
 		xDoc.Load(MyGlobal.ConfigPath);
-		XmlNodeList cityList = xDoc.SelectSingleNode("GameApp").ChildNodes;  //返回子节点列表
-		foreach(XmlElement xe in cityList)
+		XmlNodeList nodeList = xDoc.SelectSingleNode("GameApp").ChildNodes;  //返回子节点列表
+		foreach(XmlElement xe in nodeList)
 		{
 			if(xe.Name=="UserInfo")
 			{

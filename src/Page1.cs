@@ -25,13 +25,13 @@ public class Page1 : MonoBehaviour {
 	private void CloseAllMapPos ()
 	{
 		for (int i=0; i<WordMap.transform.childCount; i++) {
-			Transform c1 = WordMap.transform.GetChild(i);
-			if (c1.name == "city" || c1.name == "map8" || c1.name == "map13" || c1.name == "map17" || c1.name == "map23" || c1.name == "temp") {
-				c1.GetComponent<UIButton> ().defaultColor = new Color32 (15, 20, 23, 255);
-				UIEventListener.Get(c1.gameObject).onClick = MapBtnClick;
+			Transform mapPos = WordMap.transform.GetChild(i);
+			if (mapPos.name == "city" || mapPos.name == "map8" || mapPos.name == "map13" || mapPos.name == "map17" || mapPos.name == "map23" || mapPos.name == "temp") {
+				mapPos.GetComponent<UIButton> ().defaultColor = new Color32 (15, 20, 23, 255);
+				UIEventListener.Get(mapPos.gameObject).onClick = MapBtnClick;
 			}
 			else {
-				c1.gameObject.SetActive(false);
+				mapPos.gameObject.SetActive(false);
 			}
 		}
 	}
@@ -42,15 +42,15 @@ public class Page1 : MonoBehaviour {
 			CloseAllMapPos();
 			// The current map is either highlighted, if it is a hub, or shown on its own so the
 			// player can see where they are.
-			Transform c1 = WordMap.transform.FindChild (MyGlobal.MapId);
-			if (!c1) {
+			Transform mapPos = WordMap.transform.FindChild (MyGlobal.MapId);
+			if (!mapPos) {
 				return;
 			}
-			if (c1.gameObject.activeSelf) {
-				c1.GetComponent<UIButton> ().defaultColor = new Color32 (70, 2, 3, 255);
+			if (mapPos.gameObject.activeSelf) {
+				mapPos.GetComponent<UIButton> ().defaultColor = new Color32 (70, 2, 3, 255);
 			}
 			else {
-				c1.gameObject.SetActive (true);
+				mapPos.gameObject.SetActive (true);
 			}
 			// Panels are hidden by moving them to x=2000 rather than deactivating them.
 			WorldMapClass.transform.localPosition = new Vector3 (0, 0, 0);
