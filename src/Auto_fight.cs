@@ -279,7 +279,7 @@ public class Auto_fight : MonoBehaviour {
 		if(!H_YaoCD){
 			// Example: HP 300 of MAX_HP 1000 gives 0.3. With HuiXue at "40" the threshold is 0.4,
 			// so a potion is used. Convert.ToSingle throws on non-numeric input text.
-			my_value = (float)MyGlobal.HP / (float)MyGlobal.MAX_HP;
+			my_value = (float)MyGlobal.HP / MyGlobal.MAX_HP;
 			set_value = System.Convert.ToSingle(HuiXue.value) / 100.0f;
 			// A threshold of 0 or less disables the potion.
 			if(set_value > 0){
@@ -294,10 +294,10 @@ public class Auto_fight : MonoBehaviour {
 		}
 		
 		if(!L_YaoCD){
-			float xx = (float)MyGlobal.MP / (float)MyGlobal.MAX_MP;
+			my_value = (float)MyGlobal.MP / MyGlobal.MAX_MP;
 			set_value = System.Convert.ToSingle(HuiLan.value) / 100.0f;
 			if(set_value > 0){
-				if(xx < set_value){
+				if(my_value < set_value){
 					MyNetWork.GetInstance().Send("perform 培元丹");
 				}
 			}

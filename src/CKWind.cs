@@ -37,7 +37,7 @@ public class CKWind : MonoBehaviour {
 	
 	//添加一个条目
 	public void AddItem(int index , string name, string info){
-		GameObject obj = NGUITools.AddChild( ItemArrayObj , Resources.Load<GameObject>("Obj/CKLine") );;
+		GameObject obj = NGUITools.AddChild( ItemArrayObj , Resources.Load<GameObject>("Obj/CKLine") );
 		// The index becomes the row name, which is sent with the q and l commands.
 		obj.name = index.ToString();
 		

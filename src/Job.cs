@@ -115,10 +115,9 @@ public class Job : MonoBehaviour {
 		if (index>=LilianJob_data.Length) {
 			return false;
 		}
-		string JobData = LilianJob_data[index];
 		GameObject CloneObj = Instantiate<GameObject>(JobLineObj,LiLianJobArrayObj.transform);
 		
-		string[] item = JobData.Split(',');
+		string[] item = LilianJob_data[index].Split(',');
 		
 		CloneObj.name = item[1];
 		CloneObj.transform.GetChild(1).gameObject.SetActive(false);
@@ -276,7 +275,6 @@ public class Job : MonoBehaviour {
 							"\n任务奖励："+JobInfo[5]);
 		
 		UILabel sl = CloneObj.transform.GetChild(0).GetChild(0).GetComponent<UILabel>();
-		string sl_text = sl.text;
 		// The text between "[url=" and "]【放弃】[/url]" becomes the abandon button's name, and
 		// clicking the button sends that text as the command. With no such link, the button is
 		// hidden.
@@ -287,7 +285,7 @@ public class Job : MonoBehaviour {
 		} else {
 			idx += 5;
 			CloneObj.transform.GetChild(1).gameObject.SetActive(true);
-			CloneObj.transform.GetChild(1).gameObject.name = sl_text.Substring(idx,idx2-idx);
+			CloneObj.transform.GetChild(1).gameObject.name = sl.text.Substring(idx,idx2-idx);
 			UIEventListener.Get(CloneObj.transform.GetChild(1).gameObject).onClick = BtnClick;
 		}
 		if (isNew) {

@@ -55,7 +55,7 @@ public class LoadMap : MonoBehaviour {
 
 		
 		
-		Prefabs = NGUITools.AddChild( this.gameObject , Resources.Load<GameObject>("Prefabs/"+name) );;
+		Prefabs = NGUITools.AddChild( this.gameObject , Resources.Load<GameObject>("Prefabs/"+name) );
 		Prefabs.name = name;
 		//设置地图放大倍数
 		Prefabs.transform.localScale = new Vector3(1.3f,1.3f,1);

@@ -52,10 +52,9 @@ public class MyNetWork
 
     public int GetStringAndLength(Byte[] buf, ref String msg, int pos)
     {
-        int length = 0;
         // Sized to the bytes left after pos in the last receive.
         byte[] data = new byte[res-pos];
-        length = GetChars(buf, data, res, pos); 
+        int length = GetChars(buf, data, res, pos); 
         byte[] b = new byte[length];
         Array.Copy(data,b,length);
         // With a GB2312 system default, text travels as UTF-8. Otherwise the default encoding is

@@ -120,28 +120,28 @@ public class Objd : MonoBehaviour {
 		}
 		type = Datas [0];
 		if (type == "1") {
-			obj = Object.Instantiate(PlayerButtonObj,ObjArray.transform) as GameObject;
+			obj = Object.Instantiate(PlayerButtonObj,ObjArray.transform);
 			if (obj) {
 				// The first child's name marks the button kind: player, npc, obj, jy or boss.
 				obj.transform.GetChild(0).gameObject.name = "player";
 			}
 		} else if (type == "2") {
-			obj = Object.Instantiate(NpcButtonObj,ObjArray.transform) as GameObject;
+			obj = Object.Instantiate(NpcButtonObj,ObjArray.transform);
 			if (obj) {
 				obj.transform.GetChild(0).gameObject.name = "npc";
 			}
 		} else if (type == "3") {
-			obj = Object.Instantiate(ObjButtonObj,ObjArray.transform) as GameObject;
+			obj = Object.Instantiate(ObjButtonObj,ObjArray.transform);
 			if (obj) {
 				obj.transform.GetChild(0).gameObject.name = "obj";
 			}
 		} else if (type == "4") {
-			obj = Object.Instantiate(JingYingBtnObj,ObjArray.transform) as GameObject;
+			obj = Object.Instantiate(JingYingBtnObj,ObjArray.transform);
 			if (obj) {
 				obj.transform.GetChild(0).gameObject.name = "jy";
 			}
 		} else if (type == "5") {
-			obj = Object.Instantiate(BossBtnObj,ObjArray.transform) as GameObject;
+			obj = Object.Instantiate(BossBtnObj,ObjArray.transform);
 			if (obj) {
 				obj.transform.GetChild(0).gameObject.name = "boss";
 			}

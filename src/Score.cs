@@ -63,9 +63,9 @@ public class Score : MonoBehaviour {
 	public void UpdateScore()
 	{
 		MyHeadPic.spriteName = MyGlobal.Pic;
-		hpObj.GetComponent<UISlider> ().value = (float)MyGlobal.HP / (float)MyGlobal.MAX_HP;
-		mpObj.GetComponent<UISlider> ().value = (float)MyGlobal.MP / (float)MyGlobal.MAX_MP;
-		exptiaoObj.GetComponent<UISlider> ().value = (float)MyGlobal.exp / (float)MyGlobal.max_exp;
+		hpObj.GetComponent<UISlider> ().value = (float)MyGlobal.HP / MyGlobal.MAX_HP;
+		mpObj.GetComponent<UISlider> ().value = (float)MyGlobal.MP / MyGlobal.MAX_MP;
+		exptiaoObj.GetComponent<UISlider> ().value = (float)MyGlobal.exp / MyGlobal.max_exp;
 
 		// Each of these shows a range written as "base-current", for example "10-25".
 		ApObj.text = MyGlobal.ap0.ToString() + "-" + MyGlobal.ap.ToString();

@@ -39,7 +39,7 @@ public class UnPack : MonoBehaviour {
 	{
 		// For example, with MaxCon 5 a slider value of 0.5 gives 2; a value of 1.0 gives 5, which
 		// is clamped down to 4.
-		int num = (int)(val * (float)MaxCon);
+		int num = (int)(val * MaxCon);
 		if (num < 1) {
 			num = 1;
 		}

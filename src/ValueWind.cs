@@ -35,8 +35,7 @@ public class ValueWind : MonoBehaviour {
 	private void BtnClick (GameObject btn)
 	{
 		if (btn == OKBtn) {
-			string iVc = InputObj.value;
-			MyNetWork.GetInstance().Send(btn.name+" "+iVc);
+			MyNetWork.GetInstance().Send(btn.name+" "+InputObj.value);
 			// The input is cleared so the next prompt starts empty. Cancel and Close send nothing.
 			InputObj.value = string.Empty;
 			ExchangeWindObj.CloseWind();

@@ -111,7 +111,7 @@ public class ZMWind : MonoBehaviour
 
     public void AddMember(int online, int contribute, string level, string name, string id)
     {
-        GameObject line = (GameObject)Instantiate(LineObj, ObjArray.transform);
+        GameObject line = Instantiate(LineObj, ObjArray.transform);
         line.transform.localPosition = new Vector3(0f, IndexY, 0f);
         // The row name holds the member id, which SetBtnClick reads back from the button's parent.
         line.name = id;
@@ -221,7 +221,7 @@ public class ZMWind : MonoBehaviour
 
     public void AddJoinMember(string pic, string name, string level, string id)
     {
-        GameObject line = (GameObject)Instantiate(JoinLineObj, JoinObjArray.transform);
+        GameObject line = Instantiate(JoinLineObj, JoinObjArray.transform);
         line.transform.localPosition = new Vector3(0f, JoinIndexY, 0f);
         line.name = id;
         line.transform.GetChild(0).GetComponent<UISprite>().spriteName = pic;

@@ -47,12 +47,8 @@ namespace UnityEngine {
 			return Clone.Of (original, null);
 		}
 
-		public static Object Instantiate (Object original, Transform parent) {
-			return Clone.Of (original, parent);
-		}
-
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
-			Object copy = Clone.Of (original, null);
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object {
+			T copy = (T)Clone.Of (original, null);
 			Clone.GameObjectOf (copy).transform.position = position;
 			return copy;
 		}
