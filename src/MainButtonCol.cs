@@ -142,7 +142,7 @@ public class MainButtonCol : MonoBehaviour {
 		ValueInputWindObj.transform.localPosition = HidePos;
         PaiMaiWindObj.transform.localPosition = HidePos;
         ZMListObj.transform.localPosition = HidePos;
-        // The attack window moves only horizontally and keeps its y and z, so line 173 can restore
+        // The attack window moves only horizontally and keeps its y and z, so BntOnClick can restore
         // it.
         AttackWindObj.transform.localPosition = new Vector3(3000, AttackWindObj.transform.localPosition.y, AttackWindObj.transform.localPosition.z);
         ChatWindObj.transform.localPosition = HidePos;

@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// The session jobs of issue 7: server list to sounds.
+// The session jobs: server list to sounds.
 public class SessionTest {
 	const string Info = "Game/Page1/Info/";
 	const string ObjArray = Info + "Objd/Scroll/ObjArray", Objs = ObjArray + "/";
