@@ -29,7 +29,7 @@ public class FightTest {
 		}
 	}
 
-	// Job 10, fight: fight opens the window, hit moves the attacker and shows the damage (暴击, 闪避)
+	// Fight: fight opens the window, hit moves the attacker and shows the damage (暴击, 闪避)
 	// and HP bar, die frees the slot after a second, fightend closes it.
 	[Fact]
 	public void FightOpensHitsShowDamageDieFreesTheSlotAndFightendCloses () {
@@ -82,7 +82,7 @@ public class FightTest {
 		Assert.Equal ("空位", xiong.name);
 	}
 
-	// Job 11, fight skills: pfms shows the buttons, a click sends "perform X", pfm starts the cool-down (no
+	// Fight skills: pfms shows the buttons, a click sends "perform X", pfm starts the cool-down (no
 	// click then), pfmhit and blood change bars and texts, an effect goes after its lifetime.
 	[Fact]
 	public void SkillsPerformCoolDownHitAndTheirEffectsGo () {
@@ -124,7 +124,7 @@ public class FightTest {
 		Play.Until (() => effect == null);
 	}
 
-	// Job 12, auto fight: guaji opens it; refused in the city; elsewhere "autofight 1", then the timers follow
+	// Auto fight: guaji opens it; refused in the city; elsewhere "autofight 1", then the timers follow
 	// a map8 route, kill a monster, roam, take a potion below the HP threshold; "autofight 0" stops them.
 	[Fact]
 	public void AutoFightRoutesKillsRoamsTakesPotionsAndStops () {
@@ -182,7 +182,7 @@ public class FightTest {
 		Assert.Null (Play.Sent (0));
 	}
 
-	// Job 29, progress bar: bar fills over its seconds; barend hides it and stops it.
+	// Progress bar: bar fills over its seconds; barend hides it and stops it.
 	[Fact]
 	public void ProgressBarFillsOverItsSecondsAndBarendHidesIt () {
 		Play.Start ();
@@ -212,7 +212,7 @@ public class FightTest {
 		Assert.Equal (at, bar.value);
 	}
 
-	// Job 30, level-up: the animation shows and is gone after 0.8 s; a second one starts afresh.
+	// Level-up: the animation shows and is gone after 0.8 s; a second one starts afresh.
 	[Fact]
 	public void LevelUpShowsTheAnimationForEightTenthsOfASecond () {
 		Play.Start ();
@@ -241,7 +241,7 @@ public class FightTest {
 		Play.Until (() => holder.childCount == 0);
 	}
 
-	// Job 33, Android status bar: on Android AppStatusBar sets the status bar as configured; elsewhere nothing.
+	// Android status bar: on Android AppStatusBar sets the status bar as configured; elsewhere nothing.
 	[Fact]
 	public void AppStatusBarSetsTheBarOnlyOnAndroid () {
 		try {
@@ -268,7 +268,7 @@ public class FightTest {
 		}
 	}
 
-	// Job 34, effect in front of a widget (test.cs): an effect's renderers take the fight back's render
+	// Effect in front of a widget (test.cs): an effect's renderers take the fight back's render
 	// queue + 1 at LateUpdate.
 	[Fact]
 	public void AnEffectDrawsJustInFrontOfTheFightBack () {

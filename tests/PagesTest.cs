@@ -23,7 +23,7 @@ public class PagesTest {
 
 	static string Names (string path) => string.Join (" ", Scene.Find (path).transform.Cast<Transform> ().Select (t => t.name));
 
-	// Job 18, quests: job fills both lists six deep on page 4 and a later job advances a row; jobadd
+	// Quests: job fills both lists six deep on page 4 and a later job advances a row; jobadd
 	// adds or updates a row, whose abandon button sends its command; jobdel removes it.
 	[Fact]
 	public void QuestsFillAdvanceAndFollowTheServersJobs () {
@@ -56,7 +56,7 @@ public class PagesTest {
 		Assert.Equal (-4, At (J + "Other/daily").y);
 	}
 
-	// Job 19, character: me fills every field; a point goes out as "apppont str", none → the warning;
+	// Character: me fills every field; a point goes out as "apppont str", none → the warning;
 	// dongfu below level 50 → the warning, at 50 the command; lvup, guaji, top, team, list2 sent.
 	[Fact]
 	public void CharacterShowsMeSpendsPointsAndSendsItsCommands () {
@@ -86,7 +86,7 @@ public class PagesTest {
 		}
 	}
 
-	// Job 20, skills page: rows with level titles on page 2; learn and give up send their commands;
+	// Skills page: rows with level titles on page 2; learn and give up send their commands;
 	// no skills → the no-skill marker.
 	[Fact]
 	public void SkillsListTitlesLearnGiveUpAndMarkNone () {
@@ -107,7 +107,7 @@ public class PagesTest {
 		Play.Until (() => Scene.Find ("Game/Page2/Skills/NoSkill").activeSelf && Names (S) == "");
 	}
 
-	// Job 21, skill bar: opening lists the skills (not the hidden ones) and the three consumables with
+	// Skill bar: opening lists the skills (not the hidden ones) and the three consumables with
 	// the saved layout placed; icons dragged onto bar slots; save sends "setskill 1:X|2:Y".
 	[Fact]
 	public void SkillBarListsPlacesDragsAndSaves () {
@@ -134,7 +134,7 @@ public class PagesTest {
 		Assert.Equal ("北冥神功,结续丹,,,,,,", Slots ("Bar", 8));
 	}
 
-	// Job 22, settings: sliders change volume and font size at once; save writes GameApp.xml and sends
+	// Settings: sliders change volume and font size at once; save writes GameApp.xml and sends
 	// "set 1 0"; the recharge button opens the address with the ID.
 	[Fact]
 	public void SettingsApplyAtOnceSaveAndOpenTheRecharge () {
@@ -172,7 +172,7 @@ public class PagesTest {
 		Assert.Contains ("OtherFights=\"0\"", File.ReadAllText (MyGlobal.ConfigPath));
 	}
 
-	// Job 24, team: members shown; the remove button sends "team - <id>"; state 0 hides it.
+	// Team: members shown; the remove button sends "team - <id>"; state 0 hides it.
 	[Fact]
 	public void TeamShowsMembersAndRemovesOne () {
 		Start ();
@@ -189,7 +189,7 @@ public class PagesTest {
 		Assert.Equal (-5967, At ("Game/TeamWind").x);
 	}
 
-	// Job 25, ranking: slots filled from the rows, and filled again by the next ranking.
+	// Ranking: slots filled from the rows, and filled again by the next ranking.
 	[Fact]
 	public void RankingFillsItsSlotsFromTheRows () {
 		Start ();
@@ -205,7 +205,7 @@ public class PagesTest {
 		Assert.Equal ("段誉 12级 云中鹤 11级 虚竹 9级", Row (1) + " " + Row (2) + " " + Row (4));
 	}
 
-	// Job 27, guild: org opens page 5 with its fields; an empty notice → "暂无公告！"; members and
+	// Guild: org opens page 5 with its fields; an empty notice → "暂无公告！"; members and
 	// paging; the join tab asks "org joinlist", whose rows approve or refuse.
 	[Fact]
 	public void GuildShowsItsFieldsMembersPagesAndJoinRequests () {
@@ -239,7 +239,7 @@ public class PagesTest {
 		Assert.Equal (1234, At (Z + "Join").x);
 	}
 
-	// Job 28, guild list: rows and the list's height; the chosen row's join sends "org + <name>".
+	// Guild list: rows and the list's height; the chosen row's join sends "org + <name>".
 	[Fact]
 	public void GuildListJoinsTheChosenGuild () {
 		Start ();

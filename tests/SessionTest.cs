@@ -59,7 +59,7 @@ public class SessionTest {
 		Play.Do ("wait 0.05");
 	}
 
-	// Job 1: the server list, and no list when the web server is down.
+	// The server list, and no list when the web server is down.
 	[Fact]
 	public void ServerListShowsOpenServersOrNone () {
 		Play.Start ();
@@ -91,7 +91,7 @@ public class SessionTest {
 		Assert.Equal (2, Scene.Find ("Login/SelServer").transform.childCount);
 	}
 
-	// Job 2: login, a wrong password, exit and register buttons, the saved name and password.
+	// Login, a wrong password, exit and register buttons, the saved name and password.
 	[Fact]
 	public void LoginEntersAndSavesTheName () {
 		Play.Start ();
@@ -139,7 +139,7 @@ public class SessionTest {
 		Assert.Contains ("UserName=\"hero\" Password=\"\"", File.ReadAllText (MyGlobal.ConfigPath));
 	}
 
-	// Job 3: register, an empty field, the head picture.
+	// Register, an empty field, the head picture.
 	[Fact]
 	public void RegisterChecksTheFormAndSendsIt () {
 		Play.Start ();
@@ -169,7 +169,7 @@ public class SessionTest {
 		Play.Until (() => Active ("Game"));
 	}
 
-	// Job 4: the tabs, their pages and titles; a page switch closes the dialogs.
+	// The tabs, their pages and titles; a page switch closes the dialogs.
 	[Fact]
 	public void TabsOpenTheirPagesAndCloseTheDialogs () {
 		Play.Start ();
@@ -204,7 +204,7 @@ public class SessionTest {
 		Assert.Equal ("逍遥林", Play.Text ("Game/Title"));
 	}
 
-	// Job 5: the room map, its marker, moves and background.
+	// The room map, its marker, moves and background.
 	[Fact]
 	public void RoomMapMarksTheRoomAndSendsMoves () {
 		Play.Start ();
@@ -224,7 +224,7 @@ public class SessionTest {
 		Assert.Equal ("look", Play.Sent ());
 	}
 
-	// Job 6: the world map.
+	// The world map.
 	[Fact]
 	public void WorldMapShowsTheHubsAndTravels () {
 		Play.Start ();
@@ -249,7 +249,7 @@ public class SessionTest {
 		Assert.True (Play.Get<UIButton> (map + "/city").defaultColor == hub);
 	}
 
-	// Job 7: the room's objects.
+	// The room's objects.
 	[Fact]
 	public void RoomObjectsLaySixToARowAndGoWithTheRoom () {
 		Play.Start ();
@@ -276,7 +276,7 @@ public class SessionTest {
 		Assert.Equal ("272 -60", At (Objs + "yunzhonghe"));
 	}
 
-	// Job 8: the dialogue window and its options.
+	// The dialogue window and its options.
 	[Fact]
 	public void DialogueOptionsSendTheirCommands () {
 		Play.Start ();
@@ -306,7 +306,7 @@ public class SessionTest {
 		Assert.Equal ("5000 0", At ("Game/Talkd"));
 	}
 
-	// Job 9: story and chat lines, the channels and the input checks.
+	// Story and chat lines, the channels and the input checks.
 	[Fact]
 	public void TextAndChatShowColoursAndChatGoesByChannel () {
 		Play.Start ();
@@ -334,7 +334,7 @@ public class SessionTest {
 		Assert.Null (Play.Sent (300));
 	}
 
-	// Job 31: init ends auto fight, clears map and bag, and shows the login screen; in again, the map's music plays.
+	// Init ends auto fight, clears map and bag, and shows the login screen; in again, the map's music plays.
 	[Fact]
 	public void InitEndsAutoFightAndShowsTheLogin () {
 		Play.Start ();
@@ -375,7 +375,7 @@ public class SessionTest {
 		Play.Until (() => Active ("Game") && Play.Get<AudioSource> ("Back/Music").clip.name == "city");
 	}
 
-	// Job 32: the music of a map, the fight sound and a talk on the dialogue's source, stopped as it closes.
+	// The music of a map, the fight sound and a talk on the dialogue's source, stopped as it closes.
 	[Fact]
 	public void SoundsPlayMusicFightAndTalk () {
 		Play.Start ();

@@ -25,7 +25,7 @@ public class TradeTest {
 		return Scene.Find (path)?.activeSelf;
 	}
 
-	// Job 13: the bag fills its slots, looks, wears and unwears, itemdel, itemnum, 整理 and the female bag.
+	// The bag fills its slots, looks, wears and unwears, itemdel, itemnum, 整理 and the female bag.
 	[Fact]
 	public void BagFillsSlotsSwapsEquipmentAndTakesTheServersChanges () {
 		Play.Start ();
@@ -79,7 +79,7 @@ public class TradeTest {
 		Assert.Equal ("10", Play.Text (B + "BagArray/#dan1/Count"));
 	}
 
-	// Job 14: the shop's rows, buy one, and buy many through the value prompt.
+	// The shop's rows, buy one, and buy many through the value prompt.
 	[Fact]
 	public void ShopBuysOneOrAnAmountFromThePrompt () {
 		Play.Start ();
@@ -114,7 +114,7 @@ public class TradeTest {
 		Assert.Equal (5000f, Pos ("Game/BuyWind").x);
 	}
 
-	// Job 15: the item mall from the character page buys one or ten.
+	// The item mall from the character page buys one or ten.
 	[Fact]
 	public void ItemMallBuysOneOrTen () {
 		Play.Start ();
@@ -139,7 +139,7 @@ public class TradeTest {
 		Assert.Equal (5000f, Pos ("Game/XSBuyWind").x);
 	}
 
-	// Job 16: storage rows; take sends "q <i>", look "l <i>"; a new store clears the rows.
+	// Storage rows; take sends "q <i>", look "l <i>"; a new store clears the rows.
 	[Fact]
 	public void StorageListsRowsAndTakesOrLooksByIndex () {
 		Play.Start ();
@@ -163,7 +163,7 @@ public class TradeTest {
 		Assert.Equal (9269f, Pos ("Game/CKWind").x);
 	}
 
-	// Job 17: give fills the slots and a click gives to the npc; nothing to give warns.
+	// Give fills the slots and a click gives to the npc; nothing to give warns.
 	[Fact]
 	public void GiveFillsSlotsSendsTheGiftAndWarnsWhenEmpty () {
 		Play.Start ();
@@ -188,7 +188,7 @@ public class TradeTest {
 		Assert.Equal (4023f, Pos ("Game/Exchange").x);
 	}
 
-	// Job 23: auction rows in three tabs; the seller takes back, others buy; info asks pmdesc.
+	// Auction rows in three tabs; the seller takes back, others buy; info asks pmdesc.
 	[Fact]
 	public void AuctionSortsRowsIntoTabsAndSendsTakeBuyOrInfo () {
 		Play.Start ();
@@ -221,7 +221,7 @@ public class TradeTest {
 		Assert.Equal (5000f, Pos ("Game/PaiMaiWind").x);
 	}
 
-	// Job 26: the split slider picks 1 to count - 1 parts; OK sends "unpack <id> <n>".
+	// The split slider picks 1 to count - 1 parts; OK sends "unpack <id> <n>".
 	[Fact]
 	public void SplitSliderKeepsThePartsInRangeAndSendsUnpack () {
 		Play.Start ();
